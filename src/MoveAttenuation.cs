@@ -1,0 +1,37 @@
+using UnityEngine;
+
+/// Cut movement of specified axis
+/// Moves attenuationSpeed*original moves
+public class MoveAttenuation : MonoBehaviour
+{
+	public bool x = true;
+	public bool y = true;
+	public bool z = true;
+	public float attenuation = 0.5f;
+	
+	Vector3 originaPosition;
+	
+	// Use this for initialization
+	void Start()
+	{
+		originaPosition = transform.localPosition;
+	}
+	
+	// Update is called once per frame
+	void LateUpdate ()
+	{
+		// Axes flagged true are pinned to the start position, while the others keep only
+		// attenuation times their movement since Start. With attenuation 0.5, a move of +4 leaves
+		// +2, and because the scaled result feeds the next frame, the scaling repeats every frame.
+		Vector3 v = originaPosition;
+		
+		if (!x)
+			v.x = originaPosition.x + (transform.localPosition.x - originaPosition.x) * attenuation;
+		if (!y)
+			v.y = originaPosition.y + (transform.localPosition.y - originaPosition.y) * attenuation;
+		if (!z)
+			v.z = originaPosition.z + (transform.localPosition.z - originaPosition.z) * attenuation;
+		
+		transform.localPosition = v;
+	}
+}

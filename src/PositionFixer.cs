@@ -1,0 +1,34 @@
+using UnityEngine;
+
+/// Cut movement of specified axis
+public class PositionFixer : MonoBehaviour
+{
+	public bool x = true;
+	public bool y = true;
+	public bool z = true;
+	
+	Vector3 originaPosition;
+	
+	// Use this for initialization
+	void Start()
+	{
+		originaPosition = transform.localPosition;
+	}
+	
+	// Update is called once per frame
+	void LateUpdate ()
+	{
+		// Axes set true are locked to the local position from Start, and false axes move freely.
+		// Running in LateUpdate catches moves made in other scripts' Update.
+		Vector3 v = originaPosition;
+		
+		if (!x)
+			v.x = transform.localPosition.x;
+		if (!y)
+			v.y = transform.localPosition.y;
+		if (!z)
+			v.z = transform.localPosition.z;
+		
+		transform.localPosition = v;
+	}
+}
