@@ -538,7 +538,7 @@ public class BattleManager : MonoBehaviour
 			bool result = gestureHandler.GetGestureResult();
 			
 			if( result ){
-				attacker.rangeActionHandler.SuperMadOnionFireShot(defender);
+				attacker.rangeActionHandler.SuperTelraNexFireShot(defender);
 				// Marking the defender dead here is what ProcessBattleEnd reads later; success
 				// does not call BattleEnd from this coroutine.
 				defender.isAlive = false;

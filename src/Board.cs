@@ -1979,12 +1979,12 @@ public class Board : MonoBehaviour {
 			rook.SetPosition(king.Row(), columnKing - 1);
 		}
 		
-		while(king.morphControl.state != ChessMorph.MorphState.START)
+		while(king.morphControl.state != ChessMorph.MorphState.PIECE)
 		{
 			king.morphControl.SetChessPiece();
 			yield return null;
 		}
-		while(rook.morphControl.state != ChessMorph.MorphState.START)
+		while(rook.morphControl.state != ChessMorph.MorphState.PIECE)
 		{
 			rook.morphControl.SetChessPiece();
 			yield return null;
@@ -2115,7 +2115,7 @@ public class Board : MonoBehaviour {
 		
 		if(this.phase == GlobalDictionary.Phase.MOVE)
 		{
-			while(piece.morphControl.state != ChessMorph.MorphState.START)
+			while(piece.morphControl.state != ChessMorph.MorphState.PIECE)
 			{
 				piece.morphControl.SetChessPiece();
 				yield return null;
@@ -2185,7 +2185,7 @@ public class Board : MonoBehaviour {
 		
 		if(this.phase == GlobalDictionary.Phase.MOVE)
 		{
-			while(piece.morphControl.state != ChessMorph.MorphState.START)
+			while(piece.morphControl.state != ChessMorph.MorphState.PIECE)
 			{
 				piece.morphControl.SetChessPiece();
 				yield return null;

@@ -897,7 +897,7 @@ public class Piece : MonoBehaviour {
 			yield return null;
 		}
 		
-		while(morphControl.state != ChessMorph.MorphState.CHESS){
+		while(morphControl.state != ChessMorph.MorphState.PIECE){
 			while(morphControl.state == ChessMorph.MorphState.MORPHING_TO_CHAMPION){
 				yield return null;
 			}
