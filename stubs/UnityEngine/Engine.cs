@@ -26,8 +26,8 @@ namespace UnityEngine
 		public static bool QuitRequested { get; internal set; }
 
 		// While the returned scope is open, new GameObjects are assets (prefabs): they never run.
-		public static IDisposable Assets() { buildingAssets = true; return new Scope(); }
-		sealed class Scope : IDisposable { public void Dispose() { buildingAssets = false; } }
+		public static IDisposable Assets() { var scope = new Scope { was = buildingAssets }; buildingAssets = true; return scope; }
+		sealed class Scope : IDisposable { public bool was; public void Dispose() { buildingAssets = was; } }
 
 		public static void RegisterLevel(int index, string name, Action build)
 		{

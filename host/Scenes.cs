@@ -1,0 +1,194 @@
+// Builds the game's levels from its own classes, as the scene files would hold them, with blank
+// placeholder art.
+using System.Collections.Generic;
+using UnityEngine;
+using static Host.Art;
+
+namespace Host
+{
+	public static class Scenes
+	{
+		public static bool loadLastChess;
+
+		public static void Register()
+		{
+			Engine.RegisterLevel(0, "00 Boot", Boot);
+			Engine.RegisterLevel(1, "01 Opening", Opening);
+			Engine.RegisterLevel(2, "02 InPlay", InPlay);
+		}
+
+		// 0: lowers the resolution, shows its target and loads level 1.
+		static void Boot()
+		{
+			GameObject logo = Obj("Logo");
+			Add<GUITexture>(logo, t => t.texture = Texture("Logo"));
+			Add<ChessSetting>(Obj("ChessSetting"), s => s.enableTarget = logo);
+		}
+
+		static Camera MainCamera(Vector3 position, Vector3 euler, float fov)
+		{
+			GameObject go = Obj("Main Camera", null, position);
+			go.tag = "MainCamera";
+			go.transform.rotation = Quaternion.Euler(euler);
+			Camera c = Add<Camera>(go, cam => { cam.fieldOfView = fov; cam.cullingMask = ~((1 << UI) | (1 << GlobalDictionary.LAYER_INGAME_UI)); });
+			Add<AudioListener>(go);
+			return c;
+		}
+
+		// GUIRoot with its orthographic GUI camera: one GUI pixel of a 1280 wide design is one unit.
+		static GUIRoot GuiRoot(GameObject quit, int popUps)
+		{
+			GameObject root = Obj("GUIRoot", null, Vector3.zero, UI);
+			GameObject view = Obj("GUI Camera", root.transform, new Vector3(0, 0, -100));
+			Camera cam = Add<Camera>(view, c => { c.orthographic = true; c.orthographicSize = 360; c.depth = 10; c.cullingMask = (1 << UI) | (1 << GlobalDictionary.LAYER_INGAME_UI); c.clearFlags = CameraClearFlags.Depth; });
+			quit.transform.parent = root.transform;
+			return Add<GUIRoot>(root, g => { g.guiView = cam; g.width = 1280; g.aspectRatio = 16f / 9f; g.quit = quit; g.popUps = new GameObject[popUps]; });
+		}
+
+		static GlobalDictionary Dictionary()
+		{
+			GameObject go = Obj("GlobalDictionary");
+			AudioSource sfx = Add<AudioSource>(go);
+			return Add<GlobalDictionary>(go, d =>
+			{
+				d.sfxAudioSource = sfx;
+				d.openingBGM = Sound("Opening BGM", 120);
+				d.chessBGM = Sound("Chess BGM", 120);
+				d.battleBGM = Sound("Battle BGM", 60);
+				d.loadLastChess = loadLastChess;
+				d.debugMaterial = new Material((Shader)null) { name = "Debug" };
+				d.pieceMaterial = new Material((Shader)null) { name = "Piece" };
+			});
+		}
+
+		static JukeBox Juke()
+		{
+			GameObject go = Obj("JukeBox");
+			AudioSource a = Add<AudioSource>(Obj("SpeakerA", go.transform), s => s.loop = true);
+			AudioSource b = Add<AudioSource>(Obj("SpeakerB", go.transform), s => s.loop = true);
+			return Add<JukeBox>(go, j => { j.speakerA = a; j.speakerB = b; });
+		}
+
+		static void Services()
+		{
+			Add<GoogleMobileAdsManager>(Obj("GoogleMobileAdsManager"));
+			GameObject ga = Obj("GAManager");
+			GoogleAnalyticsV3 tracker = Add<GoogleAnalyticsV3>(ga);
+			Add<GAManager>(ga, m => m.googleAnalytics = tracker);
+		}
+
+		// 1: the opening showcase and the lobby.
+		static void Opening()
+		{
+			GlobalDictionary dictionary = Dictionary();
+			MainCamera(new Vector3(0, 6, -9), new Vector3(30, 0, 0), 45);
+			dictionary.jukeBox = Juke();
+
+			GameObject banner = Obj("QuitBanner", null, Vector3.zero, UI);
+			Model("Image", banner.transform, Vector3.zero, new Vector3(600, 300, 1));
+			QuitBanner quit = Add<QuitBanner>(banner);
+			quit.yes = Button<HUIButton>("Yes", banner.transform, -120, -80);
+			quit.no = Button<HUIButton>("No", banner.transform, 120, -80);
+			GUIRoot gui = GuiRoot(banner, 1);
+			Add<GroundInput>(Obj("GroundInput"));
+
+			GameObject lobby = Obj("Lobby", gui.transform);
+			Add<LobbyManager>(lobby, l =>
+			{
+				l.onePlayerButton = Button<HUIManualButton>("1P", lobby.transform, -450, 100);
+				l.twoPlayerButton = Button<HUIManualButton>("2P", lobby.transform, -450, -20);
+				l.battleButton = Button<HUIManualButton>("Battle", lobby.transform, -150, 100);
+				l.classicButton = Button<HUIManualButton>("Classic", lobby.transform, -150, -20);
+				l.easyButton = Button<HUIManualButton>("Easy", lobby.transform, 150, 100);
+				l.normalButton = Button<HUIManualButton>("Normal", lobby.transform, 150, -20);
+				l.hardButton = Button<HUIManualButton>("Hard", lobby.transform, 150, -140);
+				l.startButton = Button<HUIButton>("Start", lobby.transform, 450, -250, 240, 100);
+				l.onePlayerButton.isSelected = true;
+				l.battleButton.isSelected = true;
+				l.swordToFall = Model("Sword", lobby.transform, new Vector3(450, -100, 0), new Vector3(40, 300, 1));
+				l.swordSound = Sound("Sword", 1);
+			});
+
+			GameObject options = Obj("Options", gui.transform);
+			GameObject panel = Obj("OptionBoard", options.transform);
+			Model("Image", panel.transform, new Vector3(450, 160, 0), new Vector3(260, 220, 1));
+			Add<OptionManager>(options, o =>
+			{
+				o.board = panel;
+				o.optionButton = Button<HUIButton>("Option", options.transform, 580, 300, 80, 80);
+				o.optionRotator = Add<SimpleRotation>(((HUIButton)o.optionButton).buttonImg);
+				o.optionRotatorPressed = Add<SimpleRotation>(((HUIButton)o.optionButton).pressedImg);
+				o.bgmButton = Button<HUIManualButton>("BGM", panel.transform, 450, 200);
+				o.sfxButton = Button<HUIManualButton>("SFX", panel.transform, 450, 120);
+			});
+
+			Add<OpeningController>(Obj("OpeningController"), c =>
+			{
+				c.whiteGroup = Showcase("WhiteGroup", GlobalDictionary.Kingdom.WHITE, -2);
+				c.blackGroup = Showcase("BlackGroup", GlobalDictionary.Kingdom.BLACK, 2);
+			});
+			Services();
+		}
+
+		// Sixteen pieces of one side in two rows, as ChessMorph models.
+		static GameObject Showcase(string name, GlobalDictionary.Kingdom kingdom, float z)
+		{
+			GameObject group = Obj(name, null, new Vector3(0, 0, z));
+			var order = new[] { GlobalDictionary.PieceType.ROOK, GlobalDictionary.PieceType.KNIGHT, GlobalDictionary.PieceType.BISHOP, GlobalDictionary.PieceType.QUEEEN,
+				GlobalDictionary.PieceType.KING, GlobalDictionary.PieceType.BISHOP, GlobalDictionary.PieceType.KNIGHT, GlobalDictionary.PieceType.ROOK };
+			for (int i = 0; i < 16; i++)
+			{
+				var model = (GameObject)Object.Instantiate(Prefabs.Champion(kingdom, i < 8 ? order[i] : GlobalDictionary.PieceType.PAWN));
+				model.transform.parent = group.transform;
+				model.transform.localPosition = new Vector3(i % 8 - 3.5f, 0, i < 8 ? 0 : -Mathf.Sign(z));
+			}
+			return group;
+		}
+
+		// 2: the board in play.
+		static void InPlay()
+		{
+			GlobalDictionary dictionary = Dictionary();
+			Prefabs.Fill(dictionary);
+			Services();
+
+			Camera main = MainCamera(new Vector3(0, 8, -8), new Vector3(45, 0, 0), 45);
+			var views = new List<Camera>();
+			for (int i = 0; i < 4; i++)
+			{
+				Quaternion turn = Quaternion.Euler(0, 90 * i, 0);
+				GameObject v = Obj("View " + i, null, turn * new Vector3(0, 8, -8));
+				v.transform.rotation = turn * Quaternion.Euler(45, 0, 0);
+				views.Add(Add<Camera>(v, c => { c.fieldOfView = 45; c.enabled = false; }));
+			}
+			BattleCameraControl battleCamera = Add<BattleCameraControl>(main.gameObject);
+
+			GameObject banner = Obj("InGameQuitBanner", null, Vector3.zero, UI);
+			Model("Image", banner.transform, Vector3.zero, new Vector3(600, 300, 1));
+			InGameQuitBanner quit = Add<InGameQuitBanner>(banner);
+			quit.restart = Button<HUIButton>("Restart", banner.transform, -200, -80);
+			quit.lobby = Button<HUIButton>("Lobby", banner.transform, 0, -80);
+			quit.exit = Button<HUIButton>("Exit", banner.transform, 200, -80);
+			GUIRoot gui = GuiRoot(banner, 1);
+			dictionary.scaledUICamera = gui.guiView;
+
+			Add<ChessCameraControl>(main.gameObject, c =>
+			{
+				c.view = views.ToArray();
+				c.sideView = views[1];
+				c.targetCamera = views[0];
+				c.battleCamera = battleCamera;
+				c.rotateCW = Button<HUIButton>("RotateCW", gui.transform, 580, -300, 80, 80);
+				c.rotateCCW = Button<HUIButton>("RotateCCW", gui.transform, 480, -300, 80, 80);
+			});
+
+			dictionary.jukeBox = Juke();
+			dictionary.gestureInput = Add<GestureInput>(Obj("GestureInput"));
+			dictionary.battleManager = Prefabs.Battle(gui);
+
+			GameObject board = Obj("Board");
+			Model("BoardModel", board.transform, Vector3.zero, new Vector3(8, 0.1f, 8));
+			Add<Board>(board, b => { b.saveFileName = "LastChess.txt"; b.loadFileName = "LastChess.txt"; b.guiRoot = gui; });
+		}
+	}
+}
