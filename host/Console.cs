@@ -90,11 +90,13 @@ namespace Host
 			Input.SetButton(button, down);
 		}
 
+		// The press, the release, and the frame in which the game reads the click.
 		public static void Tap(Vector3 at)
 		{
 			Press(at, 0, true);
 			Engine.Frame();
 			Press(at, 0, false);
+			Engine.Frame();
 			Engine.Frame();
 		}
 

@@ -130,11 +130,8 @@ namespace Host
 			GameObject go = Obj(name, parent, new Vector3(100, y, 0));
 			var digits = new GameObject[10];
 			for (int i = 0; i < 10; i++)
-			{
-				digits[i] = Model("Digit" + i, go.transform, Vector3.zero, new Vector3(30, 40, 1));
-				Add<HUIDigit>(digits[i]);
-			}
-			return Add<DigitCounter>(go, d => { d.digit = digits; d.anchor = go; d.space = 30; });
+				digits[i] = Cached("Digit" + i, () => Prefab("Digit" + i, d => { Model("Image", d.transform); d.layer = UI; d.transform.localScale = new Vector3(30, 40, 1); }));
+			return Add<DigitCounter>(go, d => { d.digit = digits; d.anchor = Obj("Anchor", go.transform); d.space = 1; });
 		}
 
 		static GameObject Promotion()

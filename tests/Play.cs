@@ -11,10 +11,36 @@ namespace Tests
 	public sealed class Play : IDisposable
 	{
 		public readonly StringWriter output = new StringWriter();
+		readonly System.Text.StringBuilder log = new System.Text.StringBuilder();
+		public string Log { get { return log.ToString(); } }
+		void Logged(string line) { log.AppendLine(line); }
 		readonly Host.Console console;
 		readonly string data = Path.Combine(Path.GetTempPath(), "chess-test-" + Guid.NewGuid().ToString("N"));
 
-		public Play(params string[] args)
+		// A play level whose board replays these moves ("from to", one a line) from its record.
+		public static Play Replaying(string moves, params string[] args)
+		{
+			var play = new Play(false);
+			Directory.CreateDirectory(play.data);
+			System.IO.File.WriteAllText(Path.Combine(play.data, "LastChess.txt"), moves.Replace(" / ", "\n") + "\n");
+			var all = new string[args.Length + 3];
+			args.CopyTo(all, 0);
+			all[args.Length] = "--scene";
+			all[args.Length + 1] = "2";
+			all[args.Length + 2] = "--load";
+			play.Begin(all);
+			return play;
+		}
+
+		Play(bool start)
+		{
+			console = new Host.Console(output);
+			Debug.logged += Logged;
+		}
+
+		public Play(params string[] args) : this(false) { Begin(args); }
+
+		void Begin(string[] args)
 		{
 			Debug.quiet = true;
 			var all = new string[args.Length + 2];
@@ -22,7 +48,6 @@ namespace Tests
 			all[args.Length] = "--data";
 			all[args.Length + 1] = data;
 			Host.Program.Start(all);
-			console = new Host.Console(output);
 		}
 
 		public Play Do(params string[] lines)
@@ -35,8 +60,19 @@ namespace Tests
 		public static GameObject Find(string name) { return Host.Console.Find(name); }
 		public string File(string name) { return Path.Combine(data, name); }
 
+		// Runs frames until the condition holds; fails after that much game time.
+		public void Until(Func<bool> condition, float seconds)
+		{
+			for (float t = 0; !condition(); t += Time.frameStep)
+			{
+				Assert.True(t < seconds, "not within " + seconds + " s");
+				Engine.Frame();
+			}
+		}
+
 		public void Dispose()
 		{
+			Debug.logged -= Logged;
 			Engine.Reset();
 			if (Directory.Exists(data)) Directory.Delete(data, true);
 		}
