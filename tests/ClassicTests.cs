@@ -61,6 +61,8 @@ namespace Tests
 			using (var play = Play.Replaying("2e 4e / 7e 5e / 2f 4f / 8d 4h"))
 			{
 				play.Do("wait 20");
+				Assert.Equal(1, Board.instance.blackCheckCount);
+				Assert.Contains("White king is in check.", play.Log);
 				BoardBlock f2 = Board.instance.blocks[1][5];
 				Assert.False(f2.IsMovable(At("1e")));
 				Assert.True(f2.isKingDeadZone);
@@ -235,6 +237,91 @@ namespace Tests
 				Assert.Equal(Kingdom.BLACK, At("5e").kingdom);
 				Move(play, "2d", "4d");
 				Assert.Equal("2e 4e\n7e 5e\n2d 4d\n", File.ReadAllText(play.File("LastChess.txt")).Replace("\r", ""));
+			}
+		}
+	}
+}
+
+namespace Tests
+{
+	public class ClassicScreenTests
+	{
+		[Fact]
+		public void EscapeOpensTheQuitBannersAndTheirButtonsAct()
+		{
+			using (var play = new Play("--scene", "1"))
+			{
+				play.Do("wait 0.5", "key Escape", "wait 0.1");
+				Assert.True(GUIRoot.instance.isQuitShowing);
+				Assert.True(Play.Find("QuitBanner").activeSelf);
+				play.Do("tap \"No\"");
+				Assert.False(Play.Find("QuitBanner").activeSelf);
+				play.Do("key Escape", "wait 0.5", "tap \"Yes\"");
+				Assert.True(Engine.QuitRequested);
+			}
+			GlobalDictionary.classicMode = true;
+			GlobalDictionary.blackAIMode = false;
+			using (var play = new Play("--scene", "2"))
+			{
+				play.Do("wait 3", "key Escape", "wait 0.5", "tap \"Restart\"", "wait 0.1");
+				Assert.Contains("Ad: interstitial shown", play.Log);
+				Assert.Equal(2, Application.loadedLevel);
+				Assert.False(GUIRoot.instance.isQuitShowing);
+				play.Do("wait 1", "key Escape", "wait 0.5", "tap \"Lobby\"", "wait 0.1");
+				Assert.Equal(1, Application.loadedLevel);
+				Assert.NotNull(Object.FindObjectOfType<LobbyManager>());
+			}
+			using (var play = new Play("--scene", "2"))
+			{
+				play.Do("wait 1", "key Escape", "wait 0.5", "tap \"Exit\"");
+				Assert.True(Engine.QuitRequested);
+			}
+		}
+
+		[Fact]
+		public void RotateButtonsStepThroughTheViewsAndTwoPlayersStartAtTheSide()
+		{
+			GlobalDictionary.classicMode = true;
+			GlobalDictionary.blackAIMode = false;
+			using (var play = new Play("--scene", "2"))
+			{
+				var cameraControl = Object.FindObjectOfType<ChessCameraControl>();
+				Transform main = Camera.main.transform;
+				play.Do("wait 0.5");
+				Assert.Equal(1, cameraControl.currentViewIndex);
+				Assert.Equal(cameraControl.view[1].transform.position, main.position);
+				play.Do("tap \"RotateCCW\"", "wait 1");
+				Assert.Equal(2, cameraControl.currentViewIndex);
+				Assert.Equal(cameraControl.view[2].transform.position, main.position);
+				play.Do("tap \"RotateCW\"", "wait 1");
+				Assert.Equal(1, cameraControl.currentViewIndex);
+			}
+			GlobalDictionary.blackAIMode = true;
+			using (var play = new Play("--scene", "2"))
+			{
+				play.Do("wait 0.5");
+				Assert.Equal(0, Object.FindObjectOfType<ChessCameraControl>().currentViewIndex);
+			}
+		}
+
+		[Fact]
+		public void AIDebugViewShowsSquareValuesAndTestsTheComputersMove()
+		{
+			GlobalDictionary.classicMode = true;
+			GlobalDictionary.whiteAIMode = false;
+			GlobalDictionary.blackAIMode = true;
+			GlobalDictionary.aiLevel = 1;
+			using (var play = new Play("--scene", "2"))
+			{
+				play.Do("set \"GlobalDictionary\" GlobalDictionary showAIDebug true", "wait 0.2");
+				Board board = Board.instance;
+				Renderer attacked = board.blocks[2][2].transform.Find("Value Box").renderer;
+				Assert.Equal(new Color(0, 0, 1, 0.3f), attacked.material.GetColor("_Color"));
+				Renderer blackSide = board.blocks[5][2].transform.Find("Value Box").renderer;
+				Assert.Equal(new Color(1, 0, 0, 0.3f), blackSide.material.GetColor("_Color"));
+				play.Do("tap \"Block [1, 4]\"", "wait 1.5", "tap \"Block [3, 4]\"", "wait 10");
+				Assert.Contains("TestMoving : BEFORE", play.Log);
+				Assert.Equal(2, board.turnCount);
 			}
 		}
 	}

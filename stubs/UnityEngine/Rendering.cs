@@ -78,9 +78,10 @@ namespace UnityEngine
 		public Material[] sharedMaterials = { new Material((Shader)null) };
 		bool instanced;
 		public Material sharedMaterial { get { return sharedMaterials.FirstOrDefault(); } set { sharedMaterials = new[] { value }; } }
-		// Reading material or materials gives this renderer its own copies, as Unity does.
-		public Material material { get { Instance(); return sharedMaterials.FirstOrDefault(); } set { sharedMaterials = new[] { value }; instanced = true; } }
-		public Material[] materials { get { Instance(); return sharedMaterials; } set { sharedMaterials = value; instanced = true; } }
+		// Reading material or materials gives this renderer its own copies, as Unity does, also of
+		// a material assigned to it.
+		public Material material { get { Instance(); return sharedMaterials.FirstOrDefault(); } set { sharedMaterials = new[] { value }; instanced = false; } }
+		public Material[] materials { get { Instance(); return sharedMaterials; } set { sharedMaterials = value; instanced = false; } }
 		void Instance()
 		{
 			if (instanced) return;
