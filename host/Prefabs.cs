@@ -69,8 +69,10 @@ namespace Host
 				action.enemyPosition = Obj("EnemyPosition", champ.transform, new Vector3(0, 0, 1.6f)).transform;
 				action.enemyPosition.localRotation = Quaternion.Euler(0, 180, 0);
 				Clips(action, anim);
+				if (action is WhiteKingActionControl king) king.gestureAction = Combos();
 				if (action is WhiteKnightActionControl knight)
 				{
+					knight.gestureAction = Combos();
 					knight.knightAnimation = anim;
 					knight.horseAnimation = champ.transform.Find("Horse").animation;
 					foreach (var f in typeof(WhiteKnightActionControl).GetFields())
@@ -193,6 +195,46 @@ namespace Host
 			d.promotionPopUp = Promotion();
 		}
 
+		static Material Line(string name) { return new Material((Shader)null) { name = name }; }
+
+		// A traced shape on the GUI layer: one GestureHandler, or for a combo one a stroke.
+		static GameObject Gesture(string name, GESTURE_TYPE type, MELEE_COMBO combo, int strokes)
+		{
+			return Cached(name, () => Prefab(name, go =>
+			{
+				go.layer = UI;
+				Add<MultiGestureHandler>(go, m => { m.comboType = combo; m.multiGestureCount = strokes; });
+				GameObject indicator = Effect("GestureIndicator", 0);
+				for (int i = 0; i < Math.Max(1, strokes); i++)
+				{
+					GameObject holder = strokes == 0 ? go : Obj("Stroke" + i, go.transform);
+					if (strokes == 0) Model("BackGround", go.transform, Vector3.zero, Vector3.zero);
+					Add<GestureHandler>(holder, g => { g.gestureType = type; g.colliderIndicator = indicator; g.lineMaterial = Line("GestureLine"); g.trailerMaterial = Line("GestureTrail"); });
+				}
+			}));
+		}
+
+		static GameObject[] Combos()
+		{
+			return new[]
+			{
+				Gesture("ComboType0", GESTURE_TYPE.MELEE_MULTI, MELEE_COMBO.TYPE0, 3),
+				Gesture("ComboType1", GESTURE_TYPE.MELEE_MULTI, MELEE_COMBO.TYPE1, 2),
+				Gesture("ComboType2", GESTURE_TYPE.MELEE_MULTI, MELEE_COMBO.TYPE2, 3),
+				Gesture("ComboType3", GESTURE_TYPE.MELEE_MULTI, MELEE_COMBO.TYPE3, 3),
+			};
+		}
+
+		static GameObject Tutorial(string name, params string[] clips)
+		{
+			return Cached(name, () => Prefab(name, go =>
+			{
+				Model("Model", go.transform);
+				Animation anim = Add<Animation>(go);
+				foreach (string clip in clips) anim.AddClip(new AnimationClip(clip, 1f), clip);
+			}));
+		}
+
 		// The battle manager with its banners, tutorials and gesture shapes.
 		public static BattleManager Battle(GUIRoot gui)
 		{
@@ -202,8 +244,16 @@ namespace Host
 				b.battleStart = Banner("BattleStart", x => Add<DestroyAfter>(x, d => d.timeToLive = 2f));
 				b.battleWin = Banner("BattleWin", x => Add<DestroyAfter>(x, d => d.timeToLive = 2f));
 				b.battleDefeat = Banner("BattleDefeat", x => Add<DestroyAfter>(x, d => d.timeToLive = 2f));
-				b.hideOnBattle = new GameObject[0];
-				b.rangeGestureActionControl = new GameObject[0];
+				b.attackTutorial = Tutorial("AttackTutorial", "Draw", "Swing");
+				b.tutorialGestureGuide = Banner("TutorialGestureGuide");
+				b.defenseTutorial = Tutorial("DefenseTutorial", "Guard");
+				b.hideOnBattle = new[] { gui.transform.Find("RotateCW").gameObject, gui.transform.Find("RotateCCW").gameObject };
+				b.rangeGestureActionControl = new[]
+				{
+					Gesture("RangerStar", GESTURE_TYPE.RANGER_STAR, MELEE_COMBO.TYPE_NONE, 0),
+					Gesture("RangerSquare", GESTURE_TYPE.RANGER_SQUARE, MELEE_COMBO.TYPE_NONE, 0),
+					Gesture("RangerRibbon", GESTURE_TYPE.RANGER_RIBBON, MELEE_COMBO.TYPE_NONE, 0),
+				};
 			});
 		}
 	}

@@ -39,7 +39,7 @@ namespace Host
 		static GUIRoot GuiRoot(GameObject quit, int popUps)
 		{
 			GameObject root = Obj("GUIRoot", null, Vector3.zero, UI);
-			GameObject view = Obj("GUI Camera", root.transform, new Vector3(0, 0, -100));
+			GameObject view = Obj("GUI Camera", root.transform, new Vector3(0, 0, -1));
 			Camera cam = Add<Camera>(view, c => { c.orthographic = true; c.orthographicSize = 360; c.depth = 10; c.cullingMask = (1 << UI) | (1 << GlobalDictionary.LAYER_INGAME_UI); c.clearFlags = CameraClearFlags.Depth; });
 			quit.transform.parent = root.transform;
 			return Add<GUIRoot>(root, g => { g.guiView = cam; g.width = 1280; g.aspectRatio = 16f / 9f; g.quit = quit; g.popUps = new GameObject[popUps]; });
