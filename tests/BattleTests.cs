@@ -7,14 +7,15 @@ namespace Tests
 {
 	public class BattleTests
 	{
-		static Play Battle(string moves)
+		static Play Battle(string moves, int level = 0)
 		{
 			GlobalDictionary.classicMode = false;
 			GlobalDictionary.whiteAIMode = false;
 			GlobalDictionary.blackAIMode = true;
-			GlobalDictionary.aiLevel = 0;
+			GlobalDictionary.aiLevel = level;
 			Play play = Play.Replaying(moves, "--seed", "3");
-			play.Do("wait 10");
+			play.Until(() => play.Log.Contains("LOAD COMPLETED"), 60);
+			play.Do("wait 0.5");
 			return play;
 		}
 
@@ -84,12 +85,20 @@ namespace Tests
 			}
 		}
 
-		// The gesture's points, in order, on the screen.
-		static Vector3[] Points()
+		// Traces the shown gesture: each stroke's points in order, as drags on the screen.
+		static int Trace(Play play)
 		{
 			Camera gui = GUIRoot.instance.guiView;
-			return Object.FindObjectsOfType<GestureOrderCtrl>().OrderBy(g => g.GetGestureOrder())
-				.Select(g => gui.WorldToScreenPoint(g.transform.position)).ToArray();
+			int points = 0;
+			foreach (var stroke in Object.FindObjectOfType<MultiGestureHandler>().GetComponentsInChildren<GestureOrderCtrl>(true)
+				.GroupBy(g => g.transform.parent).OrderBy(g => g.Key.name))
+			{
+				Vector3[] p = stroke.OrderBy(g => g.GetGestureOrder()).Select(g => gui.WorldToScreenPoint(g.transform.position)).ToArray();
+				for (int i = 1; i < p.Length; i++)
+					play.Do(string.Format("drag {0} {1} {2} {3}", p[i - 1].x, p[i - 1].y, p[i].x, p[i].y));
+				points += p.Length;
+			}
+			return points;
 		}
 
 		[Fact]
@@ -101,10 +110,7 @@ namespace Tests
 				play.Do("tap \"Block [0, 5]\"", "wait 1.5", "tap \"Block [5, 0]\"");
 				play.Until(() => Object.FindObjectOfType<MultiGestureHandler>() != null, 6);
 				play.Do("wait 3");
-				Vector3[] points = Points();
-				Assert.InRange(points.Length, 5, 6);
-				for (int i = 1; i < points.Length; i++)
-					play.Do(string.Format("drag {0} {1} {2} {3}", points[i - 1].x, points[i - 1].y, points[i].x, points[i].y));
+				Assert.InRange(Trace(play), 5, 6);
 				play.Do("wait 0.5");
 				Assert.False(victim.isAlive);
 				Assert.Contains("SuperTelraNexFireShot", play.Log);
@@ -120,6 +126,57 @@ namespace Tests
 				play.Until(() => Board.instance.turn == Kingdom.BLACK, 5);
 				Assert.True(victim.isAlive);
 				Assert.Same(bishop, At(0, 5));
+			}
+		}
+	
+		[Fact]
+		public void KingComboAfterSixSlashesAndChainSlashAfterTheChallenge()
+		{
+			using (var play = Battle("2e 4e / 7f 5f / 1e 2e / 5f 4e / 2e 3e / 7a 6a", 2))
+			{
+				Piece king = At(2, 4), defender = At(3, 4);
+				play.Do("tap \"Block [2, 4]\"", "wait 1.5", "tap \"Block [3, 4]\"");
+				Tutorial(play, king);
+				var control = (WhiteKingActionControl)king.meleeeActionControl;
+				// A defender that guards every blow lets the slashes add up to the combo.
+				defender.meleeeActionControl.guardPercent = 100;
+				bool combo = false;
+				for (int i = 0; i < 30 && !combo; i++)
+				{
+					int count = control.specialCount;
+					play.Do(Slash(i % 2 == 0), "wait 0.7");
+					combo = count > 5 && control.specialCount == 0;
+				}
+				Assert.True(combo);
+				defender.meleeeActionControl.guardPercent = 0;
+				play.Do("wait 2");
+				for (int i = 0; i < 30 && Object.FindObjectOfType<MultiGestureHandler>() == null; i++)
+					play.Do(Slash(i % 2 == 0), "wait 0.7");
+				Assert.False(defender.meleeeActionControl.enabled);
+				float energy = defender.meleeeActionControl.energy;
+				play.Do("wait 2");
+				Assert.InRange(Trace(play), 4, 6);
+				play.Do("wait 0.3");
+				Assert.Equal(GlobalDictionary.ChampionActionState.ATTACK_SPECIAL, control.state);
+				play.Do("wait 3");
+				Assert.True(defender.meleeeActionControl.energy < energy);
+				Assert.False(defender.isAlive);
+			}
+		}
+
+		[Fact]
+		public void KnightBitesOnAnUpOrDownSlide()
+		{
+			using (var play = Battle("1g 3f / 7e 5e"))
+			{
+				Piece knight = At(2, 5);
+				play.Do("tap \"Block [2, 5]\"", "wait 1.5", "tap \"Block [4, 4]\"");
+				Tutorial(play, knight);
+				play.Do("wait 2.5");
+				for (int i = 0; i < 10 && knight.meleeeActionControl.state != GlobalDictionary.ChampionActionState.ATTACK_SPECIAL; i++)
+					play.Do("wait 0.5", "drag 640 150 640 600");
+				Assert.Equal(GlobalDictionary.ChampionActionState.ATTACK_SPECIAL, knight.meleeeActionControl.state);
+				play.Until(() => GameObject.Find("BiteEffect(Clone)") != null, 2);
 			}
 		}
 	}
