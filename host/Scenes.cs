@@ -15,6 +15,7 @@ namespace Host
 			Engine.RegisterLevel(0, "00 Boot", Boot);
 			Engine.RegisterLevel(1, "01 Opening", Opening);
 			Engine.RegisterLevel(2, "02 InPlay", InPlay);
+			Engine.RegisterLevel(3, "Title", Title);
 		}
 
 		// 0: lowers the resolution, shows its target and loads level 1.
@@ -122,6 +123,11 @@ namespace Host
 				o.sfxButton = Button<HUIManualButton>("SFX", panel.transform, 450, 120);
 			});
 
+			var logos = new GUITexture[3];
+			for (int i = 0; i < logos.Length; i++)
+				logos[i] = Add<GUITexture>(Obj("Logo" + i), t => t.texture = Texture("Logo" + i));
+			Add<LogoAnimator>(Obj("LogoAnimator"), l => l.logos = logos);
+
 			Add<OpeningController>(Obj("OpeningController"), c =>
 			{
 				c.whiteGroup = Showcase("WhiteGroup", GlobalDictionary.Kingdom.WHITE, -2);
@@ -143,6 +149,25 @@ namespace Host
 				model.transform.localPosition = new Vector3(i % 8 - 3.5f, 0, i < 8 ? 0 : -Mathf.Sign(z));
 			}
 			return group;
+		}
+
+		// The title: a fly-through along the path's nodes, then the play level.
+		static void Title()
+		{
+			Camera main = MainCamera(new Vector3(0, 10, -20), new Vector3(20, 0, 0), 60);
+			GameObject path = Obj("CameraWorkPath");
+			var nodes = new CameraWorkPath.PathNode[3];
+			for (int i = 0; i < nodes.Length; i++)
+			{
+				GameObject node = Obj("Node" + i, path.transform, new Vector3(-6 + 6 * i, 8 - 2 * i, -14 + 4 * i));
+				node.transform.rotation = Quaternion.Euler(30, -20 + 20 * i, 0);
+				nodes[i] = new CameraWorkPath.PathNode { cameraSetting = Add<Camera>(node, c => { c.enabled = false; c.fieldOfView = 60 - 5 * i; }), speed = 0.5f, delay = 0.5f };
+			}
+			CameraWorkPath work = Add<CameraWorkPath>(path, w => { w.pathNode = nodes; w.target = main; });
+			GameObject title = Obj("TitleText");
+			Add<GUITexture>(title, t => { t.texture = Texture("Title", 512, 128); t.color = Color.white; });
+			GUITextureFadeOut fade = Add<GUITextureFadeOut>(title, f => f.duration = 1f);
+			Add<OpeningManager>(Obj("OpeningManager"), m => { m.cameraWork = work; m.titleText = fade; });
 		}
 
 		// 2: the board in play.
