@@ -47,8 +47,7 @@ namespace Tests
 				Assert.Equal(4, morphs.Count(m => m.state == ChessMorph.MorphState.CHAMPION));
 				Assert.All(morphs.Where(m => m.state == ChessMorph.MorphState.CHAMPION), m => Assert.True(m.champion.activeSelf));
 				Assert.Equal(new[] { 1f, 0f, 0f }, logos.Select(l => l.color.a));
-				play.Do("wait 2.2");
-				Assert.Equal(32, morphs.Count(m => m.state == ChessMorph.MorphState.PIECE));
+				play.Until(() => morphs.All(m => m.state == ChessMorph.MorphState.PIECE), 3);
 			}
 		}
 
