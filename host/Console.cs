@@ -167,16 +167,32 @@ namespace Host
 			output.WriteLine(words[1] + "." + field + " = " + Format(value));
 		}
 
+		static float[] Numbers(string text)
+		{
+			return text.Trim('(', ')').Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(Number).ToArray();
+		}
+
 		static object Parse(Type type, string text)
 		{
 			if (type == typeof(string)) return text;
+			if (type.IsArray)
+			{
+				string[] items = text.Split(',').Select(x => x.Trim().Trim('"')).Where(x => x.Length > 0).ToArray();
+				Array array = Array.CreateInstance(type.GetElementType(), items.Length);
+				for (int i = 0; i < items.Length; i++) array.SetValue(Parse(type.GetElementType(), items[i]), i);
+				return array;
+			}
+			if (type == typeof(Vector2)) { float[] v = Numbers(text); return new Vector2(v[0], v[1]); }
+			if (type == typeof(Rect)) { float[] v = Numbers(text); return new Rect(v[0], v[1], v[2], v[3]); }
+			if (type == typeof(Color)) { float[] v = Numbers(text); return new Color(v[0], v[1], v[2], v.Length > 3 ? v[3] : 1f); }
+			// A text file under the data folder, as the asset it would be.
+			if (type == typeof(TextAsset)) return new TextAsset(File.ReadAllText(Path.Combine(Application.dataPath, text))) { name = text };
+			if (type == typeof(Texture) || type == typeof(Texture2D)) return Art.Texture(text);
+			if (type == typeof(AudioClip)) return Art.Sound(text, 1f);
+			if (type == typeof(Material)) return new Material((Shader)null) { name = text };
 			if (type == typeof(bool)) return bool.Parse(text);
 			if (type.IsEnum) return Enum.Parse(type, text, true);
-			if (type == typeof(Vector3))
-			{
-				float[] v = text.Trim('(', ')').Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(Number).ToArray();
-				return new Vector3(v[0], v[1], v[2]);
-			}
+			if (type == typeof(Vector3)) { float[] v = Numbers(text); return new Vector3(v[0], v[1], v[2]); }
 			if (type.IsPrimitive) return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 			if (type == typeof(GameObject)) return Find(text);
 			if (typeof(Component).IsAssignableFrom(type)) return Find(text).GetComponent(type);
