@@ -172,5 +172,60 @@ namespace Tests
 				Assert.Equal(0f, Play.Find("W2").transform.position.x, 1);
 			}
 		}
+	
+		[Fact]
+		public void TouchButtonsJoystickAndDragTrail()
+		{
+			using (var play = Lobby())
+			{
+				play.Do("add \"Up\" GUITexture", "set \"Up\" Transform localPosition 0.5 0.5 0", "set \"Up\" Transform localScale 0.2 0.1 1", "add \"Down\" GUITexture",
+					"add \"TB\" TouchButton", "set \"TB\" TouchButton buttonImg \"Up\"", "set \"TB\" TouchButton pressedImg \"Down\"", "wait 0.1");
+				var button = Play.Get<TouchButton>("TB");
+				Assert.Equal(new Rect(512, 324, 256, 72), button.buttonRect);
+				play.Do("tap 640 360");
+				Assert.Equal(1, button.pressCount);
+				Assert.Equal(1, button.releaseCount);
+				Assert.True(Play.Find("Up").activeSelf);
+
+				play.Do("add \"GUp\" GUITexture", "set \"GUp\" Transform localPosition 0.2 0.5 0", "set \"GUp\" Transform localScale 0.1 0.1 1", "add \"GDown\" GUITexture",
+					"add \"GB\" GuagedTouchButton", "set \"GB\" GuagedTouchButton buttonImg \"GUp\"", "set \"GB\" GuagedTouchButton pressedImg \"GDown\"",
+					"set \"GB\" GuagedTouchButton guagingImg Cover", "wait 0.1", "set \"GB\" GuagedTouchButton guage 0.5", "tap 256 360");
+				var gauged = Play.Get<GuagedTouchButton>("GB");
+				Assert.Equal(0, gauged.pressCount);
+				Assert.False(Play.Find("GUp").activeSelf);
+				play.Do("set \"GB\" GuagedTouchButton guage 1", "tap 256 360");
+				Assert.Equal(1, gauged.pressCount);
+
+				play.Do("add \"Anchor\" GUITexture", "add \"Stick\" GUITexture", "add \"Joy\" TouchJoystick", "set \"Joy\" TouchJoystick touchArea 0 0 0.5 1",
+					"set \"Joy\" TouchJoystick anchor \"Anchor\"", "set \"Joy\" TouchJoystick joyStick \"Stick\"", "set \"Joy\" TouchJoystick anchorWidth 0.2",
+					"set \"Joy\" TouchJoystick anchorHeight 0.2", "set \"Joy\" TouchJoystick defaultAnchorX 0.15", "set \"Joy\" TouchJoystick defaultAnchorY 0.3", "wait 0.1");
+				var joy = Play.Get<TouchJoystick>("Joy");
+				Input.mousePosition = new Vector3(200, 300, 0);
+				Input.SetButton(0, true);
+				play.Do("wait 0.1");
+				Input.mousePosition = new Vector3(328, 300, 0);
+				play.Do("wait 0.1");
+				Assert.Equal(0.5f, joy.x, 3);
+				Assert.Equal(0f, joy.y, 3);
+				Assert.Equal(0.15f + 0.05f, Play.Find("Stick").transform.position.x, 3);
+				Input.SetButton(0, false);
+				play.Do("wait 0.1");
+				Assert.Equal(0f, joy.strength);
+				Assert.Equal(0.15f, Play.Find("Anchor").transform.position.x, 3);
+
+				play.Do("add \"Spark\" TrailRenderer", "add \"DT\" DragTrail", "set \"DT\" DragTrail orthoCamera \"GUI Camera\"", "set \"DT\" DragTrail trailEffet \"Spark\"", "wait 0.1");
+				Input.mousePosition = new Vector3(640, 360, 0);
+				Input.SetButton(0, true);
+				play.Do("wait 0.1");
+				Input.mousePosition = new Vector3(840, 360, 0);
+				play.Do("wait 0.1");
+				var trail = Play.Get<DragTrail>("DT");
+				Assert.Equal("Spark(Clone)", trail.trail.name);
+				Assert.Equal(200f, trail.trail.transform.position.x, 1);
+				Input.SetButton(0, false);
+				play.Do("wait 0.1");
+				Assert.Null(GameObject.Find("Spark(Clone)"));
+			}
+		}
 	}
 }
