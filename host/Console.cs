@@ -175,12 +175,14 @@ namespace Host
 		static object Parse(Type type, string text)
 		{
 			if (type == typeof(string)) return text;
-			if (type.IsArray)
+			bool list = type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>);
+			if (type.IsArray || list)
 			{
+				Type element = list ? type.GetGenericArguments()[0] : type.GetElementType();
 				string[] items = text.Split(',').Select(x => x.Trim().Trim('"')).Where(x => x.Length > 0).ToArray();
-				Array array = Array.CreateInstance(type.GetElementType(), items.Length);
-				for (int i = 0; i < items.Length; i++) array.SetValue(Parse(type.GetElementType(), items[i]), i);
-				return array;
+				Array array = Array.CreateInstance(element, items.Length);
+				for (int i = 0; i < items.Length; i++) array.SetValue(Parse(element, items[i]), i);
+				return list ? Activator.CreateInstance(type, array) : array;
 			}
 			if (type == typeof(Vector2)) { float[] v = Numbers(text); return new Vector2(v[0], v[1]); }
 			if (type == typeof(Rect)) { float[] v = Numbers(text); return new Rect(v[0], v[1], v[2], v[3]); }

@@ -120,6 +120,8 @@ namespace UnityEngine
 
 		public Component AddComponent(Type type)
 		{
+			// An object has one Transform.
+			if (type == typeof(Transform)) return transform;
 			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
 				foreach (Type need in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
 					if (need != null && GetComponent(need) == null) AddComponent(need);

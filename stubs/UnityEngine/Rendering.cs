@@ -113,7 +113,7 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		float playedAt = -1f;
+		float playedAt;
 		public float duration = 1f;
 		public float startLifetime = 1f;
 		public bool loop;
@@ -126,6 +126,9 @@ namespace UnityEngine
 		public bool enableEmission = true;
 		public float playbackSpeed = 1f;
 		public new Renderer renderer { get { return GetComponent<Renderer>(); } }
+		// One that plays on awake starts when it is made or cloned.
+		public ParticleSystem() { playedAt = playOnAwake ? Time.time : -1f; }
+		internal override void OnCloned() { playedAt = playOnAwake ? Time.time : -1f; }
 		public bool isPlaying { get { return playedAt >= 0 && (loop || Time.time - playedAt < duration); } }
 		public bool isStopped { get { return !IsAlive(); } }
 		public int particleCount { get { return isPlaying ? Mathf.RoundToInt(emissionRate * Mathf.Min(Time.time - playedAt, startLifetime)) : 0; } }
@@ -135,14 +138,9 @@ namespace UnityEngine
 		public void Stop(bool withChildren) { playedAt = -1f; }
 		public void Clear() { }
 		public void Emit(int count) { if (playedAt < 0) playedAt = Time.time; }
-		// Alive while it plays and until its last particles have lived their lifetime; one that
-		// was never played counts as alive only when it plays on awake.
+		// Alive while it plays and until its last particles have lived their lifetime.
 		public bool IsAlive() { return IsAlive(true); }
-		public bool IsAlive(bool withChildren)
-		{
-			if (playedAt < 0) playedAt = playOnAwake ? Time.time : float.NegativeInfinity;
-			return loop || Time.time - playedAt < duration + startLifetime;
-		}
+		public bool IsAlive(bool withChildren) { return playedAt >= 0 && (loop || Time.time - playedAt < duration + startLifetime); }
 	}
 
 	public enum LightType { Spot, Directional, Point }
