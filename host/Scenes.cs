@@ -16,6 +16,7 @@ namespace Host
 			Engine.RegisterLevel(1, "01 Opening", Opening);
 			Engine.RegisterLevel(2, "02 InPlay", InPlay);
 			Engine.RegisterLevel(3, "Title", Title);
+			Engine.RegisterLevel(4, "Effects Demo", EffectsDemo);
 		}
 
 		// 0: lowers the resolution, shows its target and loads level 1.
@@ -168,6 +169,82 @@ namespace Host
 			Add<GUITexture>(title, t => { t.texture = Texture("Title", 512, 128); t.color = Color.white; });
 			GUITextureFadeOut fade = Add<GUITextureFadeOut>(title, f => f.duration = 1f);
 			Add<OpeningManager>(Obj("OpeningManager"), m => { m.cameraWork = work; m.titleText = fade; });
+		}
+
+		static GameObject[] Group(string name, int count)
+		{
+			var group = new GameObject[count];
+			for (int i = 0; i < count; i++) group[i] = Model(name + " " + i, null);
+			return group;
+		}
+
+		// The particle package's demo screen over its examples. The examples that its settings
+		// panel reads carry those components; the panel keys them by the counter, one past the
+		// example shown.
+		static void EffectsDemo()
+		{
+			MainCamera(new Vector3(0, 3, -10), new Vector3(10, 0, 0), 60);
+			var examples = new GameObject[24];
+			var names = new GameObject[examples.Length];
+			for (int i = 0; i < examples.Length; i++)
+			{
+				examples[i] = Model("Example " + i, null, new Vector3(0, 1, 0));
+				names[i] = Obj("Name " + i);
+				Add<GUIText>(names[i], t => t.text = "Example " + i);
+			}
+			Add<Nordarex.PDM.GameobjectProjection>(examples[0]);
+			Add<Nordarex.PDM.PlaceParticleFREEFORM>(examples[0]);
+			for (int i = 0; i < 2; i++) Add<Nordarex.PDM.AttractParticles>(Obj("Attractor" + i, examples[9].transform));
+			Add<Nordarex.PDM.PlaceParticleFREEFORM>(examples[10]);
+			Add<Nordarex.PDM.AttractParticles>(examples[15]);
+			Add<Nordarex.PDM.AttractParticles>(examples[17], a => { a.make_moving_star = true; a.star_trails = 5; });
+			Add<Nordarex.PDM.ImageToParticles>(examples[19]);
+			Add<Nordarex.PDM.ImageToParticlesDYNAMIC>(examples[20]);
+			Add<Nordarex.PDM.PlaceParticleOnGround>(examples[22], a => a.Circle_radius = 2);
+			Add<Nordarex.PDM.SKinnedGAmeobjEmit>(examples[5]);
+			foreach (GameObject e in examples) e.SetActive(false);
+
+			GameObject hero = Model("HERO", null);
+			Add<Nordarex.PDM.ThirdPersonCameraPDM>(hero);
+			GameObject phoenix = Model("Phoenix", null, new Vector3(0, 5, 0));
+			Add<Nordarex.PDM.SplinerP>(phoenix);
+			GameObject placer = Obj("PhoenixTrail", phoenix.transform);
+			Add<ParticleSystem>(placer);
+			Add<Nordarex.PDM.PlaceParticleOnSpline>(placer);
+
+			Add<PDM_Demo_NEBULA>(Obj("Demo"), d =>
+			{
+				d.btnTexture = Texture("Button");
+				d.PROJECTILES = examples;
+				d.PROJECTILE_NAMES = names;
+				d.HERO = hero;
+				d.Phoenix = phoenix;
+				d.Phoenix_BODY = Model("PhoenixBody", phoenix.transform);
+				d.Nebula = Model("Nebula", null);
+				d.Nebula.SetActive(false);
+				d.Setting_to_hide = Model("Background", null);
+				d.Colliders_to_hide = Obj("Colliders");
+				d.Leaf_floor = Model("LeafFloor", null);
+				d.GlobalPropagate = Obj("GlobalPropagate");
+				d.Flammables = Obj("Flammables");
+				d.Conductors = Obj("Conductors");
+				d.FlameThrowers = Obj("FlameThrowers");
+				d.Orbs_around_hero = Obj("Orbs", hero.transform);
+				d.Particle_floor = Model("ParticleFloor", null);
+				d.SUN = Add<Light>(Obj("Sun"), l => l.type = LightType.Directional).gameObject;
+				d.PROJECTILES_Texture = Texture("Projectiles");
+				d.AURAS = Group("Aura", 2);
+				d.SWORDS = Group("Sword", 2);
+				d.SPLINES = Group("Spline", 2);
+				d.FIELDS = Group("Field", 2);
+				d.FLOWS = Group("Flow", 2);
+				d.SHIELDS = Group("Shield", 2);
+				d.SKINNED_MESH = Group("Skinned", 2);
+				d.VORTEXES = Group("Vortex", 2);
+				d.WEATHER = Group("Weather", 2);
+				d.PARTICLE_PAINT = Group("Paint", 2);
+				d.IMAGE = Group("Image", 2);
+			});
 		}
 
 		// 2: the board in play.

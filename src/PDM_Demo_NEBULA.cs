@@ -526,7 +526,7 @@ public class PDM_Demo_NEBULA : MonoBehaviour
 									
 								for(int i= 0 ;i<PROJECTILE_NAMES.Length;i++)
 								{
-									if(i==PROJECTILES_COUNTER)
+									if(i==k)
 									{
 										PROJECTILE_NAMES[i].gameObject.SetActive(true);
 									}
