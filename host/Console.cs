@@ -213,6 +213,7 @@ namespace Host
 		{
 			Transform t = go.transform;
 			output.WriteLine(go.name + (go.activeInHierarchy ? " (active)" : " (inactive)") + " position " + t.position + " rotation " + t.eulerAngles + " scale " + t.localScale);
+			if (t.childCount > 0) output.WriteLine("  children: " + string.Join(", ", t.Cast<Transform>().Select(c => c.name)));
 			foreach (Component c in go.GetComponents(typeof(Component)))
 			{
 				if (c is Transform) continue;

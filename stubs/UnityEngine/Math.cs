@@ -175,7 +175,12 @@ namespace UnityEngine
 			}
 			set { this = Euler(value); }
 		}
-		static float Wrap(float a) { a %= 360f; return a < 0 ? a + 360f : a; }
+		static float Wrap(float a)
+		{
+			a %= 360f;
+			if (a < 0) a += 360f;
+			return a < 1e-4f || a > 359.9999f ? 0f : a;
+		}
 
 		public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
 		public static Quaternion LookRotation(Vector3 forward, Vector3 up)
