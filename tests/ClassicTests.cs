@@ -127,6 +127,16 @@ namespace Tests
 				Assert.Equal(1, killer.killCount);
 				Assert.Equal(Kingdom.BLACK, Board.instance.turn);
 			}
+			using (var play = Play.Replaying("2e 3e / 7a 6a"))
+			{
+				play.Do("wait 10");
+				Piece victim = At("6a"), bishop = At("1f");
+				play.Do("tap " + Block("1f"), "wait 1.5", "tap " + Block("6a"));
+				play.Until(() => GameObject.Find("FireBall(Clone)") != null, 3);
+				play.Until(() => !victim.isAlive, 4);
+				play.Until(() => Board.instance.turn == Kingdom.BLACK, 15);
+				Assert.Same(bishop, At("6a"));
+			}
 		}
 
 		[Fact]
@@ -184,6 +194,12 @@ namespace Tests
 				Assert.Equal(0, Board.instance.turnCount);
 				play.Do("wait 20", "tap \"Exit\"");
 				Assert.True(Engine.QuitRequested);
+			}
+			using (var play = Play.Replaying("2e 4e / 7f 5f / 1d 5h / 7a 6a / 5h 8e"))
+			{
+				play.Until(() => !Board.instance.blackKing.isAlive, 60);
+				play.Until(() => !Board.instance.enabled, 15);
+				Assert.NotNull(GameObject.Find("WhiteWin(Clone)"));
 			}
 		}
 

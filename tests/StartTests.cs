@@ -69,6 +69,10 @@ namespace Tests
 				Assert.Same(board.whites[12], board.focusedPiece);
 				Assert.True(board.blocks[3][4].isMovable);
 				Assert.False(board.blocks[4][4].isMovable);
+				Assert.True(board.blocks[1][4].whiteSelectEffect.activeSelf);
+				Assert.True(board.blocks[3][4].whiteMovableEffect.activeSelf);
+				Assert.False(board.blocks[4][4].whiteMovableEffect.activeSelf);
+				Assert.Equal(Vector3.zero, Play.Find("WhiteTurnIndicator(Clone)").transform.localPosition);
 
 				play.Do("tap \"Block [3, 4]\"", "wait 5");
 				Assert.Equal("4e", board.whites[12].position);
@@ -76,6 +80,8 @@ namespace Tests
 				Assert.Null(board.blocks[1][4].blockOwner);
 				Assert.Equal(GlobalDictionary.Kingdom.BLACK, board.turn);
 				Assert.Equal(1, board.turnCount);
+				Assert.Equal(-100f, Play.Find("WhiteTurnIndicator(Clone)").transform.localPosition.y);
+				Assert.Equal(Vector3.zero, Play.Find("BlackTurnIndicator(Clone)").transform.localPosition);
 			}
 		}
 	}
