@@ -121,7 +121,7 @@ namespace Tests
 
 				play.Do("add \"Muzzle\" Transform", "add \"Spark\" Transform", "add \"Emitter\" PlayEffect", "set \"Emitter\" PlayEffect Effect \"Spark\"",
 					"set \"Emitter\" PlayEffect Node \"Muzzle\"", "wait 1.6");
-				Assert.Single(Object.FindObjectsOfType<Transform>().Where(t => t.name == "Spark(Clone)"));
+				Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "Spark(Clone)");
 			}
 		}
 
