@@ -53,7 +53,6 @@ namespace UnityEngine
 			get { return fixedAspect > 0 ? fixedAspect : pixelRect.width / pixelRect.height; }
 			set { fixedAspect = value; }
 		}
-		public void ResetAspect() { fixedAspect = -1f; }
 
 		// A point at depth z in front of the camera, from normalized device x and y (-1..1).
 		Vector3 FromNdc(float nx, float ny, float z)
@@ -92,9 +91,6 @@ namespace UnityEngine
 		}
 		public Vector3 WorldToScreenPoint(Vector3 p) { return ViewportToScreenPoint(WorldToViewportPoint(p)); }
 
-		public void Render() { }
-		public bool RenderToCubemap(RenderTexture cubemap) { return true; }
-		public bool RenderToCubemap(RenderTexture cubemap, int faceMask) { return true; }
 	}
 
 	public class GUIStyle
@@ -146,7 +142,6 @@ namespace UnityEngine
 			return value;
 		}
 		public static string TextArea(Rect r, string text) { Draw(r, text); return text; }
-		public static string TextField(Rect r, string text) { Draw(r, text); return text; }
 		public static void Label(Rect r, string text) { Draw(r, text); }
 		public static void Label(Rect r, string text, GUIStyle style) { Draw(r, text); }
 		public static void Label(Rect r, Texture image) { Draw(r, image != null ? image.name : ""); }

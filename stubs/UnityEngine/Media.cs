@@ -31,7 +31,6 @@ namespace UnityEngine
 		public WrapMode wrapMode;
 		public AnimationBlendMode blendMode;
 		public float length { get { return clip.length; } }
-		public float normalizedTime { get { return length > 0 ? time / length : 1f; } set { time = value * length; } }
 		internal bool Loops { get { return wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong || wrapMode == WrapMode.ClampForever; } }
 	}
 
@@ -58,7 +57,6 @@ namespace UnityEngine
 			foreach (var s in old.Values) AddClip(s.clip, s.name);
 		}
 		public AnimationState this[string n] { get { return states.TryGetValue(n, out AnimationState s) ? s : null; } }
-		public int GetClipCount() { return states.Count; }
 		public IEnumerator GetEnumerator() { return states.Values.ToList().GetEnumerator(); }
 
 		public bool isPlaying { get { return states.Values.Any(s => s.enabled); } }
@@ -80,7 +78,6 @@ namespace UnityEngine
 		public void CrossFade(string n) { Play(n); }
 		public void CrossFade(string n, float fade) { Play(n); }
 		public void CrossFade(string n, float fade, PlayMode mode) { Play(n); }
-		public void Blend(string n) { Play(n); }
 		public AnimationState CrossFadeQueued(string n) { return PlayQueued(n, QueueMode.CompleteOthers); }
 		public AnimationState CrossFadeQueued(string n, float fade) { return PlayQueued(n, QueueMode.CompleteOthers); }
 		public AnimationState CrossFadeQueued(string n, float fade, QueueMode mode) { return PlayQueued(n, mode); }
@@ -95,8 +92,6 @@ namespace UnityEngine
 		}
 		public void Stop() { foreach (AnimationState s in states.Values) { s.enabled = false; s.time = 0; } queue.Clear(); }
 		public void Stop(string n) { AnimationState s = this[n]; if (s != null) { s.enabled = false; s.time = 0; } }
-		public void Rewind(string n) { AnimationState s = this[n]; if (s != null) s.time = 0; }
-		public void Sample() { }
 
 		void Tick(float dt)
 		{

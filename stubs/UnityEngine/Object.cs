@@ -181,7 +181,6 @@ namespace UnityEngine
 			}
 			return Engine.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		}
-		public static GameObject FindWithTag(string tag) { return Engine.SceneObjects().FirstOrDefault(g => g.tagName == tag && g.activeInHierarchy); }
 
 		public static GameObject CreatePrimitive(PrimitiveType type)
 		{

@@ -40,7 +40,6 @@ namespace UnityEngine
 		public Texture GetTexture(string n) { return Get<Texture>(n, null); }
 		public void SetTextureOffset(string n, Vector2 o) { values[n + "_Offset"] = o; }
 		public Vector2 GetTextureOffset(string n) { return Get(n + "_Offset", Vector2.zero); }
-		public bool HasProperty(string n) { return true; }
 	}
 
 	public class Mesh : Object
@@ -137,7 +136,6 @@ namespace UnityEngine
 		public void Stop() { Stop(true); }
 		public void Stop(bool withChildren) { playedAt = -1f; }
 		public void Clear() { }
-		public void Emit(int count) { if (playedAt < 0) playedAt = Time.time; }
 		// Alive while it plays and until its last particles have lived their lifetime.
 		public bool IsAlive() { return IsAlive(true); }
 		public bool IsAlive(bool withChildren) { return playedAt >= 0 && (loop || Time.time - playedAt < duration + startLifetime); }
@@ -185,18 +183,6 @@ namespace UnityEngine
 		}
 		public Color GetPixel(int x, int y) { return pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
 		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = c; }
-		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
-		public Color[] GetPixels(int x, int y, int w, int h)
-		{
-			var r = new Color[w * h];
-			for (int j = 0; j < h; j++) for (int i = 0; i < w; i++) r[j * w + i] = GetPixel(x + i, y + j);
-			return r;
-		}
-		public void SetPixels(Color[] c) { pixels = (Color[])c.Clone(); }
-		public void SetPixels(int x, int y, int w, int h, Color[] c)
-		{
-			for (int j = 0; j < h; j++) for (int i = 0; i < w; i++) SetPixel(x + i, y + j, c[j * w + i]);
-		}
 		public bool Resize(int w, int h) { width = w; height = h; pixels = new Color[w * h]; return true; }
 		public void Apply() { }
 		public void Apply(bool updateMipmaps) { }
@@ -281,9 +267,6 @@ namespace UnityEngine
 		public RenderTexture(int width, int height, int depth, RenderTextureFormat format) { this.width = width; this.height = height; this.depth = depth; this.format = format; }
 		public static RenderTexture GetTemporary(int width, int height, int depth, RenderTextureFormat format, RenderTextureReadWrite rw) { return new RenderTexture(width, height, depth, format); }
 		public static RenderTexture GetTemporary(int width, int height, int depth = 0) { return new RenderTexture(width, height, depth); }
-		public static void ReleaseTemporary(RenderTexture rt) { }
-		public bool Create() { return true; }
-		public void Release() { }
 	}
 
 	public class TextAsset : Object
