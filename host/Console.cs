@@ -35,19 +35,22 @@ namespace Host
 					case "tap": Tap(Point(words)); break;
 					case "hold": Hold(words); break;
 					case "drag": Drag(words); break;
+					case "press": Press(Point(words), 0, true); Engine.Frame(); break;
+					case "release": Press(Input.mousePosition, 0, false); Engine.Frame(); break;
 					case "key": Key(words[0]); break;
 					case "wait": Frames(Number(words[0])); break;
 					case "scene": int level; Engine.LoadLevel(int.TryParse(words[0], out level) ? (object)level : Name(words[0])); break;
 					case "add": Add(words); break;
 					case "set": Set(words); break;
+					case "call": Call(words); break;
 					case "show": Show(Find(Name(words[0]))); break;
 					case "quit": return false;
 					default: output.WriteLine("unknown command: " + command); break;
 				}
 			}
-			catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException || e is InvalidOperationException || e is ArgumentOutOfRangeException)
+			catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException || e is InvalidOperationException || e is ArgumentOutOfRangeException || e is TargetInvocationException)
 			{
-				output.WriteLine("error: " + e.Message);
+				output.WriteLine("error: " + (e.InnerException ?? e).Message);
 			}
 			if (Engine.QuitRequested) output.WriteLine("Application quit.");
 			return !Engine.QuitRequested;
@@ -152,19 +155,37 @@ namespace Host
 			output.WriteLine("added " + words[1] + " to " + name);
 		}
 
+		const BindingFlags Members = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public;
+
+		static Component Target(List<string> words)
+		{
+			Component c = Find(Name(words[0])).GetComponent(ComponentType(words[1]));
+			if (c == null) throw new ArgumentException(words[0] + " has no " + words[1]);
+			return c;
+		}
+
 		void Set(List<string> words)
 		{
-			GameObject go = Find(Name(words[0]));
-			Component c = go.GetComponent(ComponentType(words[1]));
-			if (c == null) throw new ArgumentException(words[0] + " has no " + words[1]);
+			Component c = Target(words);
 			string field = words[2], text = Name(string.Join(" ", words.Skip(3)));
-			MemberInfo member = (MemberInfo)c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public) ?? c.GetType().GetProperty(field);
+			MemberInfo member = (MemberInfo)c.GetType().GetField(field, Members) ?? c.GetType().GetProperty(field);
 			if (member == null) throw new ArgumentException(words[1] + " has no field " + field);
 			Type type = member is FieldInfo f ? f.FieldType : ((PropertyInfo)member).PropertyType;
 			object value = Parse(type, text);
 			if (member is FieldInfo fi) fi.SetValue(c, value);
 			else ((PropertyInfo)member).SetValue(c, value);
 			output.WriteLine(words[1] + "." + field + " = " + Format(value));
+		}
+
+		// A public method, each argument a word (quoted where it holds spaces) read as set reads it.
+		void Call(List<string> words)
+		{
+			Component c = Target(words);
+			string[] args = words.Skip(3).Select(Name).ToArray();
+			MethodInfo method = c.GetType().GetMethods(Members).FirstOrDefault(m => m.Name == words[2] && m.GetParameters().Length == args.Length);
+			if (method == null) throw new ArgumentException(words[1] + " has no method " + words[2] + " taking " + args.Length);
+			object result = method.Invoke(c, method.GetParameters().Select((p, i) => Parse(p.ParameterType, args[i])).ToArray());
+			if (method.ReturnType != typeof(void)) output.WriteLine(Format(result));
 		}
 
 		static float[] Numbers(string text)
@@ -204,6 +225,7 @@ namespace Host
 		static string Format(object v)
 		{
 			if (v is float f) return f.ToString("0.###", CultureInfo.InvariantCulture);
+			if (v is Material m && m) return m.name + " {" + string.Join(", ", m.Values.Select(p => p.Key + " = " + Format(p.Value))) + "}";
 			if (v is UnityEngine.Object o) return o ? o.name : "null";
 			if (v is Array a) return "[" + string.Join(", ", a.Cast<object>().Select(Format)) + "]";
 			return v == null ? "null" : Convert.ToString(v, CultureInfo.InvariantCulture);
@@ -218,7 +240,7 @@ namespace Host
 			{
 				if (c is Transform) continue;
 				output.WriteLine("  " + c.GetType().Name + (c is Behaviour b && !b.enabled ? " (disabled)" : ""));
-				foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+				foreach (FieldInfo f in c.GetType().GetFields(Members).Where(f => !f.IsLiteral))
 					output.WriteLine("    " + f.Name + " = " + Format(f.GetValue(c)));
 			}
 		}

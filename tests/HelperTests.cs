@@ -76,9 +76,7 @@ namespace Tests
 				Near(new Vector3(0, 4, 0), Play.Find("Fixed").transform.localPosition);
 				Near(new Vector3(2, 0, 0), Play.Find("Soft").transform.localPosition);
 
-				play.Do("add \"Mover\" EffectMove", "wait 0.1");
-				Play.Get<EffectMove>("Mover").SetMove((int)eCOMBAT_DIR.COMBAT_DIR_LEFT);
-				play.Do("wait 1");
+				play.Do("add \"Mover\" EffectMove", "wait 0.1", "call \"Mover\" EffectMove SetMove " + (int)eCOMBAT_DIR.COMBAT_DIR_LEFT, "wait 1");
 				Assert.Equal(-5f, Play.Find("Mover").transform.position.x, 0);
 
 				play.Do("add \"Shaker\" Shake", "wait 0.1", "set \"Shaker\" Shake enabled true", "set \"Shaker\" Shake shakeNow true", "wait 0.05");

@@ -139,7 +139,7 @@ namespace Tests
 				play.Do("add \"D\" HUIDigit", "set \"D\" HUIDigit number " + string.Join(", ", Enumerable.Range(0, 10).Select(i => "N" + i)), "set \"D\" HUIDigit speed 4", "wait 0.1");
 				Assert.True(Play.Find("N0").activeSelf);
 				Assert.False(Play.Find("N3").activeSelf);
-				Play.Get<HUIDigit>("D").Show(3);
+				play.Do("call \"D\" HUIDigit Show 3");
 				Assert.True(Play.Find("N3").activeSelf);
 				play.Do("wait 0.5");
 				Assert.False(Play.Find("N0").activeSelf);
@@ -200,30 +200,20 @@ namespace Tests
 					"set \"Joy\" TouchJoystick anchor \"Anchor\"", "set \"Joy\" TouchJoystick joyStick \"Stick\"", "set \"Joy\" TouchJoystick anchorWidth 0.2",
 					"set \"Joy\" TouchJoystick anchorHeight 0.2", "set \"Joy\" TouchJoystick defaultAnchorX 0.15", "set \"Joy\" TouchJoystick defaultAnchorY 0.3", "wait 0.1");
 				var joy = Play.Get<TouchJoystick>("Joy");
-				Input.mousePosition = new Vector3(200, 300, 0);
-				Input.SetButton(0, true);
-				play.Do("wait 0.1");
-				Input.mousePosition = new Vector3(328, 300, 0);
-				play.Do("wait 0.1");
+				play.Do("press 200 300", "press 328 300");
 				Assert.Equal(0.5f, joy.x, 3);
 				Assert.Equal(0f, joy.y, 3);
 				Assert.Equal(0.15f + 0.05f, Play.Find("Stick").transform.position.x, 3);
-				Input.SetButton(0, false);
-				play.Do("wait 0.1");
+				play.Do("release");
 				Assert.Equal(0f, joy.strength);
 				Assert.Equal(0.15f, Play.Find("Anchor").transform.position.x, 3);
 
 				play.Do("add \"Spark\" TrailRenderer", "add \"DT\" DragTrail", "set \"DT\" DragTrail orthoCamera \"GUI Camera\"", "set \"DT\" DragTrail trailEffet \"Spark\"", "wait 0.1");
-				Input.mousePosition = new Vector3(640, 360, 0);
-				Input.SetButton(0, true);
-				play.Do("wait 0.1");
-				Input.mousePosition = new Vector3(840, 360, 0);
-				play.Do("wait 0.1");
+				play.Do("press 640 360", "press 840 360");
 				var trail = Play.Get<DragTrail>("DT");
 				Assert.Equal("Spark(Clone)", trail.trail.name);
 				Assert.Equal(200f, trail.trail.transform.position.x, 1);
-				Input.SetButton(0, false);
-				play.Do("wait 0.1");
+				play.Do("release");
 				Assert.Null(GameObject.Find("Spark(Clone)"));
 			}
 		}
