@@ -38,13 +38,22 @@ namespace Host
 		}
 
 		// GUIRoot with its orthographic GUI camera: one GUI pixel of a 1280 wide design is one unit.
-		static GUIRoot GuiRoot(GameObject quit, int popUps)
+		static GUIRoot GuiRoot(int popUps)
 		{
 			GameObject root = Obj("GUIRoot", null, Vector3.zero, UI);
 			GameObject view = Obj("GUI Camera", root.transform, new Vector3(0, 0, -1));
 			Camera cam = Add<Camera>(view, c => { c.orthographic = true; c.orthographicSize = 360; c.depth = 10; c.cullingMask = (1 << UI) | (1 << GlobalDictionary.LAYER_INGAME_UI); c.clearFlags = CameraClearFlags.Depth; });
-			quit.transform.parent = root.transform;
-			return Add<GUIRoot>(root, g => { g.guiView = cam; g.width = 1280; g.aspectRatio = 16f / 9f; g.quit = quit; g.popUps = new GameObject[popUps]; });
+			return Add<GUIRoot>(root, g => { g.guiView = cam; g.width = 1280; g.aspectRatio = 16f / 9f; g.popUps = new GameObject[popUps]; });
+		}
+
+		// GUIRoot's quit banner, made after the objects whose Update reads Escape or GUIRoot.instance,
+		// so that the banner's Update follows theirs in a frame.
+		static GameObject Banner(GUIRoot gui, string name)
+		{
+			GameObject banner = Obj(name, gui.transform, Vector3.zero, UI);
+			Model("Image", banner.transform, Vector3.zero, new Vector3(600, 300, 1));
+			gui.quit = banner;
+			return banner;
 		}
 
 		static GlobalDictionary Dictionary()
@@ -85,13 +94,13 @@ namespace Host
 			GlobalDictionary dictionary = Dictionary();
 			MainCamera(new Vector3(0, 6, -9), new Vector3(30, 0, 0), 45);
 			dictionary.jukeBox = Juke();
+			dictionary.gestureInput = Add<GestureInput>(Obj("GestureInput"));
 
-			GameObject banner = Obj("QuitBanner", null, Vector3.zero, UI);
-			Model("Image", banner.transform, Vector3.zero, new Vector3(600, 300, 1));
+			GUIRoot gui = GuiRoot(1);
+			GameObject banner = Banner(gui, "QuitBanner");
 			QuitBanner quit = Add<QuitBanner>(banner);
 			quit.yes = Button<HUIButton>("Yes", banner.transform, -120, -80);
 			quit.no = Button<HUIButton>("No", banner.transform, 120, -80);
-			GUIRoot gui = GuiRoot(banner, 1);
 			Add<GroundInput>(Obj("GroundInput"));
 
 			GameObject lobby = Obj("Lobby", gui.transform);
@@ -265,13 +274,7 @@ namespace Host
 			}
 			BattleCameraControl battleCamera = Add<BattleCameraControl>(main.gameObject);
 
-			GameObject banner = Obj("InGameQuitBanner", null, Vector3.zero, UI);
-			Model("Image", banner.transform, Vector3.zero, new Vector3(600, 300, 1));
-			InGameQuitBanner quit = Add<InGameQuitBanner>(banner);
-			quit.restart = Button<HUIButton>("Restart", banner.transform, -200, -80);
-			quit.lobby = Button<HUIButton>("Lobby", banner.transform, 0, -80);
-			quit.exit = Button<HUIButton>("Exit", banner.transform, 200, -80);
-			GUIRoot gui = GuiRoot(banner, 1);
+			GUIRoot gui = GuiRoot(1);
 			dictionary.scaledUICamera = gui.guiView;
 
 			Add<ChessCameraControl>(main.gameObject, c =>
@@ -291,6 +294,12 @@ namespace Host
 			GameObject board = Obj("Board");
 			Model("BoardModel", board.transform, Vector3.zero, new Vector3(8, 0.1f, 8));
 			Add<Board>(board, b => { b.saveFileName = "LastChess.txt"; b.loadFileName = "LastChess.txt"; b.guiRoot = gui; });
+
+			GameObject banner = Banner(gui, "InGameQuitBanner");
+			InGameQuitBanner quit = Add<InGameQuitBanner>(banner);
+			quit.restart = Button<HUIButton>("Restart", banner.transform, -200, -80);
+			quit.lobby = Button<HUIButton>("Lobby", banner.transform, 0, -80);
+			quit.exit = Button<HUIButton>("Exit", banner.transform, 200, -80);
 		}
 	}
 }

@@ -96,6 +96,8 @@ public class WhiteKnightActionControl : ChampionActionControl
 		}else{
 			Debug.LogError (gameObject + " : ChampionActionControl ERROR : unexpected kingdom : " + kingdom);
 		}
+
+		input = GlobalDictionary.instance.gestureInput;
 	}
 
 	// Update is called once per frame

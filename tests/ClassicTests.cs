@@ -267,13 +267,18 @@ namespace Tests
 		{
 			using (var play = new Play("--scene", "1"))
 			{
-				play.Do("wait 0.5", "key Escape", "wait 0.1");
+				play.Do("wait 2", "key Escape", "wait 0.1");
 				Assert.True(GUIRoot.instance.isQuitShowing);
+				Assert.True(Play.Find("QuitBanner").activeSelf);
+				play.Do("wait 0.5", "key Escape", "wait 0.1");
+				Assert.False(Play.Find("QuitBanner").activeSelf);
+				play.Do("key Escape", "wait 0.1");
 				Assert.True(Play.Find("QuitBanner").activeSelf);
 				play.Do("tap \"No\"");
 				Assert.False(Play.Find("QuitBanner").activeSelf);
 				play.Do("key Escape", "wait 0.5", "tap \"Yes\"");
 				Assert.True(Engine.QuitRequested);
+				Assert.DoesNotContain("exception", play.Log);
 			}
 			GlobalDictionary.classicMode = true;
 			GlobalDictionary.blackAIMode = false;
@@ -286,6 +291,7 @@ namespace Tests
 				play.Do("wait 1", "key Escape", "wait 0.5", "tap \"Lobby\"", "wait 0.1");
 				Assert.Equal(1, Application.loadedLevel);
 				Assert.NotNull(Object.FindObjectOfType<LobbyManager>());
+				Assert.DoesNotContain("exception", play.Log);
 			}
 			using (var play = new Play("--scene", "2"))
 			{
