@@ -35,9 +35,10 @@ namespace Tests
 				play.Do("wait 0.4");
 				Assert.Equal(new[] { true, false, false }, new[] { "N0", "N1", "N2" }.Select(n => Play.Find(n).activeSelf));
 
-				play.Do("add \"Sparks\" CFX_AutoDestructShuriken", "set \"Sparks\" ParticleSystem duration 0.5", "set \"Sparks\" ParticleSystem startLifetime 0.5", "wait 0.6");
+				play.Do("add \"Sparks\" CFX_AutoDestructShuriken", "set \"Sparks\" ParticleSystem duration 0.5", "set \"Sparks\" ParticleSystem startLifetime 0.5",
+					"add \"Glow\" ParticleSystem", "set \"Glow\" ParticleSystem loop true", "set \"Glow\" Transform parent \"Sparks\"", "wait 1.6");
 				Assert.NotNull(GameObject.Find("Sparks"));
-				play.Do("wait 1");
+				play.Do("call \"Glow\" ParticleSystem Stop", "wait 0.6");
 				Assert.Null(GameObject.Find("Sparks"));
 
 				GameObject after = Play.Find("Board");

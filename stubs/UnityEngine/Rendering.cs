@@ -138,9 +138,14 @@ namespace UnityEngine
 		public void Stop() { Stop(true); }
 		public void Stop(bool withChildren) { playedAt = -1f; }
 		public void Clear() { }
-		// Alive while it plays and until its last particles have lived their lifetime.
+		// Alive while it plays and until its last particles have lived their lifetime, or while a
+		// child system is, where children count.
 		public bool IsAlive() { return IsAlive(true); }
-		public bool IsAlive(bool withChildren) { return playedAt >= 0 && (loop || Time.time - playedAt < duration + startLifetime); }
+		public bool IsAlive(bool withChildren)
+		{
+			return playedAt >= 0 && (loop || Time.time - playedAt < duration + startLifetime)
+				|| withChildren && GetComponentsInChildren<ParticleSystem>().Any(p => p != this && p.IsAlive(false));
+		}
 	}
 
 	public enum LightType { Spot, Directional, Point }
