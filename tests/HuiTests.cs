@@ -207,6 +207,10 @@ namespace Tests
 				play.Do("release");
 				Assert.Equal(0f, joy.strength);
 				Assert.Equal(0.15f, Play.Find("Anchor").transform.position.x, 3);
+				Input.SetKey(KeyCode.LeftArrow, true);
+				play.Do("wait 0.1");
+				Assert.Equal(-1f, joy.x);
+				Input.SetKey(KeyCode.LeftArrow, false);
 
 				play.Do("add \"Spark\" TrailRenderer", "add \"DT\" DragTrail", "set \"DT\" DragTrail orthoCamera \"GUI Camera\"", "set \"DT\" DragTrail trailEffet \"Spark\"", "wait 0.1");
 				play.Do("press 640 360", "press 840 360");

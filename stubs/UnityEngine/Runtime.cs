@@ -46,7 +46,6 @@ namespace UnityEngine
 	{
 		static readonly bool[] buttons = new bool[3], lastButtons = new bool[3];
 		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), lastKeys = new HashSet<KeyCode>();
-		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static Touch[] touchList = new Touch[0];
 		public static Vector3 mousePosition { get; set; }
 		public static bool multiTouchEnabled = true;
@@ -54,7 +53,6 @@ namespace UnityEngine
 		// The host sets the state for the coming frame.
 		public static void SetButton(int button, bool down) { buttons[button] = down; }
 		public static void SetKey(KeyCode key, bool down) { if (down) keys.Add(key); else keys.Remove(key); }
-		public static void SetAxis(string axis, float value) { axes[axis] = value; }
 		public static void SetTouches(params Touch[] touches) { touchList = touches; }
 		internal static void EndFrame()
 		{
@@ -64,7 +62,7 @@ namespace UnityEngine
 		}
 		internal static void Reset()
 		{
-			Array.Clear(buttons); Array.Clear(lastButtons); keys.Clear(); lastKeys.Clear(); axes.Clear();
+			Array.Clear(buttons); Array.Clear(lastButtons); keys.Clear(); lastKeys.Clear();
 			touchList = new Touch[0];
 			mousePosition = Vector3.zero;
 		}
@@ -75,7 +73,14 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode k) { return k != KeyCode.None && keys.Contains(k); }
 		public static bool GetKeyDown(KeyCode k) { return GetKey(k) && !lastKeys.Contains(k); }
 		public static bool GetKeyUp(KeyCode k) { return k != KeyCode.None && !keys.Contains(k) && lastKeys.Contains(k); }
-		public static float GetAxis(string axis) { return axes.TryGetValue(axis, out float v) ? v : 0f; }
+		// Unity's default axes: the arrow keys, or A/D and W/S, give -1 or 1 while held.
+		public static float GetAxis(string axis)
+		{
+			if (axis == "Horizontal") return Held(KeyCode.RightArrow, KeyCode.D) - Held(KeyCode.LeftArrow, KeyCode.A);
+			if (axis == "Vertical") return Held(KeyCode.UpArrow, KeyCode.W) - Held(KeyCode.DownArrow, KeyCode.S);
+			return 0f;
+		}
+		static float Held(KeyCode key, KeyCode other) { return GetKey(key) || GetKey(other) ? 1f : 0f; }
 		public static int touchCount { get { return touchList.Length; } }
 		public static Touch GetTouch(int i) { return touchList[i]; }
 		public static Touch[] touches { get { return touchList.ToArray(); } }
