@@ -36,7 +36,7 @@ public class JukeBox : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Global Dictionary will use to setting this value.
-		if( currentSpeaker.volume != GlobalDictionary.bgmVolume )
+		if( bgmVolume != GlobalDictionary.bgmVolume )
 		{
 			bgmVolume = GlobalDictionary.bgmVolume;
 			currentSpeaker.volume = bgmVolume;

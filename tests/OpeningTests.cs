@@ -102,8 +102,9 @@ namespace Tests
 				Assert.Equal("Battle BGM", jukeBox.speakerA.clip.name);
 				Assert.False(jukeBox.speakerB.isPlaying);
 				jukeBox.StopBGM();
-				play.Do("wait 0.5");
-				Assert.True(jukeBox.speakerA.volume < GlobalDictionary.bgmVolume);
+				float[] fade = Enumerable.Range(0, 20).Select(i => { Engine.Frame(); return jukeBox.speakerA.volume; }).ToArray();
+				Assert.Equal(fade.OrderByDescending(v => v), fade);
+				Assert.True(fade[19] < GlobalDictionary.bgmVolume);
 				play.Do("wait 1");
 				Assert.False(jukeBox.speakerA.isPlaying || jukeBox.speakerB.isPlaying);
 			}
