@@ -192,6 +192,7 @@ namespace Host
 			d.whiteTurnIndicator = Effect("WhiteTurnIndicator", 0);
 			d.whiteWin = Result("WhiteWin", Kingdom.WHITE);
 			d.blackWin = Result("BlackWin", Kingdom.BLACK);
+			d.draw = Result("Draw", Kingdom.NONE);
 			d.promotionPopUp = Promotion();
 		}
 

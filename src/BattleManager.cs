@@ -430,8 +430,7 @@ public class BattleManager : MonoBehaviour
 		MultiGestureHandler gestureHandler = gestureObj.GetComponent<MultiGestureHandler>();
 		if( gestureHandler ){
 			gestureHandler.SetGestureCamera(GUIRoot.instance.guiView);
-			// The gesture window is a fixed 10 seconds; rangeGestureTimeOut is not read here.
-			StartCoroutine(ProcessGesture(10f, gestureHandler));
+			StartCoroutine(ProcessGesture(rangeGestureTimeOut, gestureHandler));
 		}
 		else{
 			Debug.LogError("BattleManager : NO GestureHandler ERROR : " + rangeGestureActionControl[randomGestureIndex]);

@@ -121,7 +121,7 @@ public class BlackKingActionControl : ChampionActionControl
 		base.RightSlash( false );
 
 		// 세로 베기임.
-		StartCoroutine( SlashEffect( slashEffect, rightAttackDelay, horizontalSlashPoint ) );
+		StartCoroutine( SlashEffect( slashEffect, rightAttackDelay, verticalSlashPoint ) );
 	}
 
 	IEnumerator SlashEffect( GameObject effect, float delay, Transform point )

@@ -154,7 +154,7 @@ public class BlackQueenActionControl : ChampionActionControl
 		base.RightSlash();
 
 		// 세로 베기임.
-		StartCoroutine( ShowEffect( slashStrongEffect, horizontalSlashPoint, rightAttackDelay ) );
+		StartCoroutine( ShowEffect( slashStrongEffect, verticalSlashPoint, rightAttackDelay ) );
 	}
 
 	IEnumerator ShowEffect( GameObject effect, Transform point, float delay )

@@ -150,8 +150,8 @@ public class Board : MonoBehaviour {
 		
 		UpdateTurn();
 		
-		loadFile = GlobalDictionary.instance.loadLastChess;
-		if(loadFile && loadFileName.Length > 0)
+		loadFile = GlobalDictionary.instance.loadLastChess && loadFileName.Length > 0;
+		if(loadFile)
 			StartCoroutine(LoadFile());
 		else
 			CreateSaveFile();
@@ -221,9 +221,9 @@ public class Board : MonoBehaviour {
 						row = RowFromString(phrase[1]);
 						column = ColumnFromString(phrase[1]);
 						ProcessAIInput(row, column, piece);
-						// This waits until the move finishes. A move that never reaches TurnOver,
-						// such as a game-ending one, leaves the replay waiting here.
-						while(turnCount == loadingTurnCount)
+						// This waits until the move finishes, or until a game-ending move disables
+						// the board, since that move never advances turnCount.
+						while(turnCount == loadingTurnCount && enabled)
 							yield return null;
 						loadingTurnCount = turnCount;
 					}
@@ -1546,12 +1546,11 @@ public class Board : MonoBehaviour {
 				newGameState.board = this;
 			}
 			break;
-		// A draw shows the blackWin result pop-up.
 		case GlobalDictionary.GameResult.DRAW:
-			if(GlobalDictionary.instance.blackWin)
+			if(GlobalDictionary.instance.draw)
 			{
-				Debug.Log("Black Wins");
-				GameObject newResult = (GameObject)Instantiate(GlobalDictionary.instance.blackWin);
+				Debug.Log("Draw");
+				GameObject newResult = (GameObject)Instantiate(GlobalDictionary.instance.draw);
 				ResultPopUp newGameState = (ResultPopUp)newResult.GetComponent<ResultPopUp>();
 				newGameState.board = this;
 			}

@@ -16,9 +16,6 @@ public class ChessSetting : MonoBehaviour
     public float timedOut = 2;
     void Awake()
     {
-        nativeWidth = Screen.width;
-        //default width is 1920
-        nativeHeight = Screen.height;
         waitForChange = false;
         if (enableTarget)
             enableTarget.SetActive(false);
@@ -27,6 +24,9 @@ public class ChessSetting : MonoBehaviour
         if (!isInitiated)
         {
             isInitiated = true;
+            nativeWidth = Screen.width;
+            //default width is 1920
+            nativeHeight = Screen.height;
             // Screens narrower than the requested width fall back to 1024 before the check below.
             if (nativeWidth < width)
                 width = 1024;

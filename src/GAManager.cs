@@ -16,7 +16,7 @@ public class GAManager : MonoBehaviour {
 			DontDestroyOnLoad (gameObject);
 			instance = this;
 			googleAnalytics.StartSession();
-			// Sends queued hits every 2 seconds for as long as the object lives.
+			// Sends queued hits every 2 seconds until analytics is stopped.
 			StartCoroutine(DispatchLoop());
 		} else {
 			Destroy (gameObject);
@@ -30,6 +30,7 @@ public class GAManager : MonoBehaviour {
 		instance.googleAnalytics.DispatchHits();
 		instance.googleAnalytics.StopSession();
 		instance.googleAnalytics.Dispose();
+		instance.StopAllCoroutines();
 		instance = null;
 	}
 

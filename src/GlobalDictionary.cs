@@ -92,6 +92,7 @@ public class GlobalDictionary : MonoBehaviour
 	public GameObject checkMateEffect;
 	public GameObject whiteWin;
 	public GameObject blackWin;	
+	public GameObject draw;
 	public GameObject whiteFlash;
 	public GameObject whiteKingCheckedEffect;
 	public GameObject blackKingCheckedEffect;
@@ -137,10 +138,10 @@ public class GlobalDictionary : MonoBehaviour
 	public const string TAG_BLACK_WEAPON = "BlackWeapon";
 
 	/// <summary>
-	/// The instance is set in the constructor rather than in Awake, so it points at the newest
-	/// object Unity creates, even one built for serialization.
+	/// The instance is set in Awake, so it is the live scene object and not a copy Unity builds
+	/// for serialization.
 	/// </summary>
-	private GlobalDictionary()
+	void Awake()
 	{
 		instance = this;
 	}

@@ -216,6 +216,8 @@ public class GoogleMobileAdsManager : MonoBehaviour {
 	public void HandleInterstitialFailedToLoad(object sender, AdFailedToLoadEventArgs args)
 	{
 		print("HandleInterstitialFailedToLoad event received with message: " + args.Message);
+		// Dropping the failed ad lets the next show request a new one.
+		DestroyInterstitial();
 	}
 	
 	public void HandleInterstitialOpened(object sender, EventArgs args)
@@ -233,6 +235,7 @@ public class GoogleMobileAdsManager : MonoBehaviour {
 	/// </summary>
 	public void HandleInterstitialClosed(object sender, EventArgs args)
 	{
+		DestroyInterstitial();
 		RequestInterstitial();
 	}
 	

@@ -58,7 +58,6 @@ public class OpeningController : MonoBehaviour {
 		blackRanVal1 = Random.Range(0,7);
 		blackRanVal2 = Random.Range(8,15);;
 		transformDelegate = transformToChampion;
-		// The input handler is assigned here, but Update runs only phaseController.
 		inputController = inputHandler;
 		morphStartTime = Time.time;
 
@@ -68,6 +67,7 @@ public class OpeningController : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+		inputController();
 		phaseController();
 	}
 

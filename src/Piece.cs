@@ -707,6 +707,9 @@ public class Piece : MonoBehaviour {
 			return;
 		}
 		
+		// Remove from prev block
+		board.ClearPiece(this);
+		
 		this.position = position;
 		
 		row = chr[0];

@@ -91,6 +91,9 @@ public class PieceAnimationControl : MonoBehaviour {
 	
 	public void Stop(){
 		
+		// Drops any sound still waiting on its delay.
+		StopAllCoroutines();
+		
 		if(animation && animation.isPlaying){
 			animation.Stop();
 		}

@@ -646,6 +646,6 @@ public class WhiteKnightActionControl : ChampionActionControl
 
 		enabled = true;
 
-		enemy.Resume ();
+		Resume ();
 	}
 }

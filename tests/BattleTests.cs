@@ -120,8 +120,8 @@ namespace Tests
 			using (var play = Battle("2e 3e / 7a 6a"))
 			{
 				Piece bishop = At(0, 5), victim = At(5, 0);
-				play.Do("tap \"Block [0, 5]\"", "wait 1.5", "tap \"Block [5, 0]\"", "wait 14");
-				Assert.Contains("ProcessGesture : TIMED-OUT", play.Log);
+				play.Do("tap \"Block [0, 5]\"", "wait 1.5", "tap \"Block [5, 0]\"");
+				play.Until(() => play.Log.Contains("ProcessGesture : TIMED-OUT"), 12);
 				Assert.Null(Object.FindObjectOfType<MultiGestureHandler>());
 				play.Until(() => Board.instance.turn == Kingdom.BLACK, 5);
 				Assert.True(victim.isAlive);

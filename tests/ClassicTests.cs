@@ -204,6 +204,28 @@ namespace Tests
 		}
 
 		[Fact]
+		public void StalemateEndsTheGameAsADraw()
+		{
+			Mode(true, false, false);
+			using (var play = new Play("--scene", "2"))
+			{
+				play.Do("wait 2");
+				Board b = Board.instance;
+				// Black keeps its king alone on 8a; the white queen's move from 5c to 6b leaves it no move.
+				foreach (Piece p in b.blacks.Skip(1)) b.Kill(p, b.whiteKing, false);
+				b.blackKing.SetPosition(7, 0);
+				play.Do("call \"WHITE_QUEEEN_0\" Piece SetPosition 5c");
+				Assert.Null(At("1d"));
+				Move(play, "5c", "6b");
+				play.Do("wait 2.5");
+				Assert.Contains("CHESS : DRAW : Stalemate", play.Log);
+				Assert.Contains("Analytics: event: Classic 2P_0 / GameResult / DRAW / 1", play.Log);
+				Assert.NotNull(GameObject.Find("Draw(Clone)"));
+				Assert.Null(GameObject.Find("BlackWin(Clone)"));
+			}
+		}
+
+		[Fact]
 		public void ComputerPlaysEachLevelAndBothSides()
 		{
 			for (int level = 0; level < 3; level++)
@@ -253,6 +275,13 @@ namespace Tests
 				Assert.Equal(Kingdom.BLACK, At("5e").kingdom);
 				Move(play, "2d", "4d");
 				Assert.Equal("2e 4e\n7e 5e\n2d 4d\n", File.ReadAllText(play.File("LastChess.txt")).Replace("\r", ""));
+			}
+			// Loading with no file name plays a fresh game.
+			using (var play = new Play("--scene", "2", "--load"))
+			{
+				play.Do("scene 2", "set \"Board\" Board loadFileName \"\"");
+				Move(play, "2e", "4e");
+				Assert.Equal(1, Board.instance.turnCount);
 			}
 		}
 	}

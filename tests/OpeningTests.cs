@@ -48,6 +48,12 @@ namespace Tests
 				Assert.All(morphs.Where(m => m.state == ChessMorph.MorphState.CHAMPION), m => Assert.True(m.champion.activeSelf));
 				Assert.Equal(new[] { 1f, 0f, 0f }, logos.Select(l => l.color.a));
 				play.Until(() => morphs.All(m => m.state == ChessMorph.MorphState.PIECE), 3);
+				// A tap moves to phase 2, whose four champions then stay.
+				play.Do("tap 640 680");
+				play.Until(() => morphs.Count(m => m.state == ChessMorph.MorphState.CHAMPION) == 4, 2);
+				ChessMorph[] shown = morphs.Where(m => m.state == ChessMorph.MorphState.CHAMPION).ToArray();
+				play.Do("wait 4");
+				Assert.All(shown, m => Assert.Equal(ChessMorph.MorphState.CHAMPION, m.state));
 			}
 		}
 

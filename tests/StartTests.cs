@@ -48,6 +48,9 @@ namespace Tests
 				play.Do("wait 2.5");
 				Assert.Equal(2, Application.loadedLevel);
 				Assert.NotNull(Play.Find("Board").GetComponent<Board>());
+				// A copy the engine builds outside the scene leaves the live dictionary in place.
+				System.Activator.CreateInstance(typeof(GlobalDictionary), true);
+				Assert.Same(Play.Get<GlobalDictionary>("GlobalDictionary"), GlobalDictionary.instance);
 			}
 		}
 
