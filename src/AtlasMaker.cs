@@ -82,7 +82,8 @@ public class AtlasMaker : MonoBehaviour
 		area = 0;
 		for (int i=0; i<textures.Length; i++)
 		{
-			area += textures[i].width * textures[i].height;
+			if (textures[i] != null)
+				area += textures[i].width * textures[i].height;
 		}
 		
 		widthRecommanded = (int)Mathf.Sqrt(area);

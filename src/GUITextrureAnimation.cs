@@ -32,16 +32,18 @@ public class GUITextrureAnimation : MonoBehaviour {
 
 		// cool counts down each frame. Once it drops below zero, the next texture shows, wrapping
 		// to index 0.
-		if( cool < 0.0f ){
+		if( cool < 0.0f && length > 0 ){
 			cool = interval;
 			
-			textures[currentIndex].enabled = false;
+			if( textures[currentIndex] != null )
+				textures[currentIndex].enabled = false;
 			currentIndex ++;
 			if( currentIndex >= length ){
 				currentIndex = 0;
 			}
 			
-			textures[currentIndex].enabled = true;
+			if( textures[currentIndex] != null )
+				textures[currentIndex].enabled = true;
 		}else{
 			cool -= Time.deltaTime;
 		}

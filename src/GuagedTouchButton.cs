@@ -93,6 +93,11 @@ public class GuagedTouchButton : TouchButton
 		return;
 	}
 	
+	void OnDestroy()
+	{
+		Destroy(coverTexture);
+	}
+	
 	private void OnGUI()
 	{
 			

@@ -53,6 +53,9 @@ public class HUIDigit : MonoBehaviour
 		
 		if(this.digit != digit){
 		
+			// A flip still running leaves its old digit shown; hide it before it is forgotten.
+			if(previous != this.digit)
+				number[previous].SetActive(false);
 			previous = this.digit;
 			this.digit = digit;
 			
@@ -84,6 +87,7 @@ public class HUIDigit : MonoBehaviour
 			yield return new WaitForFixedUpdate();
 		}
 		
+		number[digit].transform.rotation = transform.rotation;
 		number[previous].SetActive(false);
 	}
 }

@@ -45,9 +45,10 @@ public class HUIGuageHorizontal : MonoBehaviour
 		
 	}
 	
+	// The loop outlives a disable, so the gauge follows its value again once re-enabled.
 	IEnumerator UpdateGuage(){
-		while(enabled){
-			if(guage != previousGuage){
+		while(true){
+			if(enabled && guage != previousGuage){
 				guage = Mathf.Clamp(guage, 0f ,1f);
 				
 				previousGuage = Mathf.Lerp(previousGuage, guage, updatePeriod*speed);

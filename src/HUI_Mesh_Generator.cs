@@ -96,7 +96,7 @@ public partial class HUISetUV : MonoBehaviour
 		string[] lines = baseFile.text.Split(delimiterChar);
 		for (int i=0; i<lines.Length; i++)
 		{
-			lines[i].Trim();
+			lines[i] = lines[i].Trim();
 			
 			// find uv data
 			int start = lines[i].IndexOf("[:::]");
@@ -117,7 +117,7 @@ public partial class HUISetUV : MonoBehaviour
 	// Updates UVs
 	public void SetUV()
 	{
-		if (updateFromBaseFile)
+		if (updateFromBaseFile && baseFile != null)
 			ParseBaseFile();
 
 		// Nothing happens when uvData is empty and no four-element uv array is set.

@@ -61,9 +61,9 @@ public class TouchButton : Button {
 		if( (Input.GetKey (assignedKey) == true) || (Input.GetKey(secondaryKey) == true) ){
 			PressButton ();
 		}else{
-			// Released first each frame, so the button stays pressed only while something inside
-			// the rect holds it.
-			ReleaseButton();
+			// Cleared first each frame, so the button stays pressed only while something inside
+			// the rect holds it; it is released below when nothing does.
+			pressed = false;
 			
 			// On Android, any touch inside the rect presses the button. Other platforms use the
 			// left mouse button instead.
@@ -93,6 +93,10 @@ public class TouchButton : Button {
 					// mouse button up
 					ReleaseButton();
 				}
+			}
+			
+			if( !pressed ){
+				ReleaseButton();
 			}
 		}
 	}

@@ -48,15 +48,15 @@ public class TransformSwitch : MonoBehaviour
 			if (on == null)
 				on = transform;
 		
-			// With a parent, positions are stored as offsets from the parent and scale comes from
-			// localScale; without one, world values are used. Either way, they are later applied
-			// as local values.
+			// With a parent, positions are stored as offsets from the parent in its rotated frame,
+			// rotations relative to it, and scale comes from localScale; without one, world values
+			// are used. Either way, they are later applied as local values.
 			if (transform.parent != null)
 			{
-				onPosition = on.position - transform.parent.position;
-				onRotation = on.rotation * transform.parent.rotation;
-				offPosition = off.position - transform.parent.position;
-				offRotation = off.rotation * transform.parent.rotation;
+				onPosition = Quaternion.Inverse(transform.parent.rotation) * (on.position - transform.parent.position);
+				onRotation = Quaternion.Inverse(transform.parent.rotation) * on.rotation;
+				offPosition = Quaternion.Inverse(transform.parent.rotation) * (off.position - transform.parent.position);
+				offRotation = Quaternion.Inverse(transform.parent.rotation) * off.rotation;
 				
 				onSize = on.localScale;
 				offSize = off.localScale;

@@ -37,6 +37,10 @@ namespace Tests
 				Assert.Equal(uv, Play.Find("Quad").GetComponent<MeshFilter>().mesh.uv);
 				Assert.Equal(new Vector2(rects[1].x, rects[1].y), uv[0]);
 				Assert.Equal(new Vector2(rects[1].xMax, rects[1].yMax), uv[1]);
+
+				// Without a base file, the given uvData sets the quad.
+				play.Do("add \"Fixed\" HUISetUV", "set \"Fixed\" HUISetUV uvData \"32 16 0 0 0.5 0.25\"", "wait 0.1");
+				Assert.Equal(new Vector3(32, 16, 1), Play.Find("Fixed").transform.localScale);
 			}
 		}
 
@@ -124,6 +128,8 @@ namespace Tests
 				Assert.InRange(smooth, 0.01f, 0.74f);
 				play.Do("wait 2");
 				Assert.InRange(Play.Find("Smooth").renderer.material.GetTextureOffset("_MainTex").x, 0.7f, 0.75f);
+				play.Do("set \"G\" HUIGuageHorizontal enabled false", "wait 0.2", "set \"G\" HUIGuageHorizontal enabled true", "set \"G\" HUIGuageHorizontal guage 0.5", "wait 0.1");
+				Assert.Equal(new Vector2(0.5f, 0), Play.Find("Fill").renderer.material.GetTextureOffset("_MainTex"));
 
 				play.Do("add \"Tip\" HUISetUV", "set \"Tip\" Transform localPosition 100 -200 0", "add \"BarFill\" HUISetUV", "set \"BarFill\" Transform localScale 200 20 1",
 					"add \"BarGauge\" MeshRenderer", "add \"Bar\" HUISlideBar", "set \"Bar\" HUISlideBar endTip \"Tip\"", "set \"Bar\" HUISlideBar guageFill \"BarFill\"",
@@ -144,6 +150,9 @@ namespace Tests
 				play.Do("wait 0.5");
 				Assert.False(Play.Find("N0").activeSelf);
 				Assert.True(Quaternion.Angle(Play.Find("D").transform.rotation, Play.Find("N3").transform.rotation) < 15);
+				// A flip cut short by the next one still hides its old digit.
+				play.Do("call \"D\" HUIDigit Show 5", "call \"D\" HUIDigit Show 7", "wait 0.5");
+				Assert.Equal(new[] { "N7" }, Enumerable.Range(0, 10).Select(i => "N" + i).Where(n => Play.Find(n).activeSelf));
 
 				play.Do("add \"Counter\" DigitCounter", "set \"Counter\" DigitCounter digit " + string.Join(", ", Enumerable.Range(0, 10).Select(i => "N" + i)), "wait 0.1");
 				Play.Get<DigitCounter>("Counter").SetNumber(42);
@@ -163,6 +172,12 @@ namespace Tests
 				Assert.True(panel.position.y < -4);
 				play.Do("wait 3");
 				Assert.Equal(new Vector3(0, 5, 0), panel.position);
+				// Under a turned parent the poses are still reached in the world.
+				play.Do("add \"Pivot\" Transform", "set \"Pivot\" Transform localEulerAngles 0 0 90", "add \"Turned\" TransformSwitch", "set \"Turned\" Transform parent \"Pivot\"",
+					"set \"Turned\" TransformSwitch on \"OnPose\"", "set \"Turned\" TransformSwitch off \"OffPose\"", "wait 3");
+				Transform turned = Play.Find("Turned").transform;
+				Assert.True(Vector3.Distance(new Vector3(0, 5, 0), turned.position) < 0.01f);
+				Assert.True(Quaternion.Angle(Quaternion.identity, turned.rotation) < 0.1f);
 
 				play.Do("add \"W0\" Transform", "add \"W1\" Transform", "set \"W1\" Transform localPosition 10 0 0", "add \"W2\" Transform", "set \"W2\" Transform localPosition 20 0 0",
 					"add \"Wheel\" TransformWheel", "set \"Wheel\" TransformWheel transforms \"W0\", \"W1\", \"W2\"", "wait 0.1",
@@ -186,6 +201,9 @@ namespace Tests
 				Assert.Equal(1, button.pressCount);
 				Assert.Equal(1, button.releaseCount);
 				Assert.True(Play.Find("Up").activeSelf);
+				play.Do("press 640 360", "wait 0.1", "release");
+				Assert.Equal(2, button.pressCount);
+				Assert.Equal(2, button.releaseCount);
 
 				play.Do("add \"GUp\" GUITexture", "set \"GUp\" Transform localPosition 0.2 0.5 0", "set \"GUp\" Transform localScale 0.1 0.1 1", "add \"GDown\" GUITexture",
 					"add \"GB\" GuagedTouchButton", "set \"GB\" GuagedTouchButton buttonImg \"GUp\"", "set \"GB\" GuagedTouchButton pressedImg \"GDown\"",
