@@ -53,10 +53,11 @@ public class TransformSwitch : MonoBehaviour
 			// are used. Either way, they are later applied as local values.
 			if (transform.parent != null)
 			{
-				onPosition = Quaternion.Inverse(transform.parent.rotation) * (on.position - transform.parent.position);
-				onRotation = Quaternion.Inverse(transform.parent.rotation) * on.rotation;
-				offPosition = Quaternion.Inverse(transform.parent.rotation) * (off.position - transform.parent.position);
-				offRotation = Quaternion.Inverse(transform.parent.rotation) * off.rotation;
+				Quaternion toParent = Quaternion.Inverse(transform.parent.rotation);
+				onPosition = toParent * (on.position - transform.parent.position);
+				onRotation = toParent * on.rotation;
+				offPosition = toParent * (off.position - transform.parent.position);
+				offRotation = toParent * off.rotation;
 				
 				onSize = on.localScale;
 				offSize = off.localScale;
