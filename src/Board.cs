@@ -85,7 +85,7 @@ public class Board : MonoBehaviour {
 	
 	// GUI
 	public GUIRoot guiRoot;
-	private bool isPoromotionSelectShowing;
+	private bool isPromotionSelectShowing;
 	
 	void Awake() {
 		adManagher = GoogleMobileAdsManager.instance;
@@ -207,8 +207,8 @@ public class Board : MonoBehaviour {
 				Debug.LogWarning("LINE : " + input);
 				while (input != null) 
 				{	
-					char[] seperator = {' '};
-					string[] phrase = input.Split(seperator);
+					char[] separator = {' '};
+					string[] phrase = input.Split(separator);
 					Debug.LogWarning("LOAD FILE : " + loadFileName);
 					Debug.LogWarning("phrase = " + phrase + " : " + phrase.Length);
 					// Lines with fewer than two space-separated tokens are skipped.
@@ -281,9 +281,9 @@ public class Board : MonoBehaviour {
 	// Called by Piece
 	public void ProcessPromotion(Piece piece)
 	{
-		if(whiteKing.isAlive && blackKing.isAlive && !isPoromotionSelectShowing)
+		if(whiteKing.isAlive && blackKing.isAlive && !isPromotionSelectShowing)
 		{
-			isPoromotionSelectShowing = true;
+			isPromotionSelectShowing = true;
 			if(GlobalDictionary.instance.promotionPopUp)
 			{
 				GameObject newPopUpObject = (GameObject)Instantiate(GlobalDictionary.instance.promotionPopUp);
@@ -298,9 +298,9 @@ public class Board : MonoBehaviour {
 	// Called by PromotionSelectPopUp
 	public void PostProcessPromotion()
 	{
-		if(isPoromotionSelectShowing)
+		if(isPromotionSelectShowing)
 		{
-			isPoromotionSelectShowing = false;
+			isPromotionSelectShowing = false;
 			phase = GlobalDictionary.Phase.WAIT;
 			TurnOver();
 		}
@@ -345,27 +345,27 @@ public class Board : MonoBehaviour {
 		// Both searches run every time, because the higher levels compare their gains. Level 0
 		// always plays the defensive choice and level 1 always the offensive one.
 		float diffAttack = FindMaximumAttackPointChoice();
-		float diffDeffnse = FindMinimumAttackPointChoice();
+		float diffDefense = FindMinimumAttackPointChoice();
 		
 		Debug.LogWarning("AI : OFFENSE : " + mostAttackPiece + " at " + mostAttackPiece.position + " => " + mostAttackBlock.GetPosition());
 		Debug.LogWarning("AI : Defense : " + mostDefensePiece + " at " + mostDefensePiece.position + " => " + mostDefenseBlock.GetPosition());
 		if(GlobalDictionary.aiLevel == 0)
 		{
-			Debug.LogWarning("AI : DEFENSE : Offense = " + diffAttack + ", Deffense = " + diffDeffnse + ", piece = " + mostDefensePiece);
+			Debug.LogWarning("AI : DEFENSE : Offense = " + diffAttack + ", Deffense = " + diffDefense + ", piece = " + mostDefensePiece);
 			if(GlobalDictionary.instance.showAIDebug)
 				TestMoving(mostDefensePiece, mostDefenseBlock);
 			ProcessAIInput(mostDefenseBlock.row, mostDefenseBlock.column, mostDefensePiece);
 		}
 		else if(GlobalDictionary.aiLevel == 1)
 		{
-			Debug.LogWarning("AI : OFFENSE : Offense = " + diffAttack + ", Deffense = " + diffDeffnse + ", piece = " + mostAttackPiece);
+			Debug.LogWarning("AI : OFFENSE : Offense = " + diffAttack + ", Deffense = " + diffDefense + ", piece = " + mostAttackPiece);
 			if(GlobalDictionary.instance.showAIDebug)
 				TestMoving(mostAttackPiece, mostAttackBlock);
 			ProcessAIInput(mostAttackBlock.row, mostAttackBlock.column, mostAttackPiece);
 		}
-		else if(diffAttack >= diffDeffnse)
+		else if(diffAttack >= diffDefense)
 		{
-			Debug.LogWarning("AI : OFFENSE : Offense = " + diffAttack + ", Deffense = " + diffDeffnse + ", piece = " + mostAttackPiece);
+			Debug.LogWarning("AI : OFFENSE : Offense = " + diffAttack + ", Deffense = " + diffDefense + ", piece = " + mostAttackPiece);
 			if(GlobalDictionary.instance.showAIDebug)
 				TestMoving (mostAttackPiece, mostAttackBlock);
 			ProcessAIInput (mostAttackBlock.row, mostAttackBlock.column, mostAttackPiece);
@@ -373,7 +373,7 @@ public class Board : MonoBehaviour {
 		
 		else
 		{
-			Debug.LogWarning("AI : DEFENSE : Offense = " + diffAttack + ", Deffense = " + diffDeffnse + ", piece = " + mostDefensePiece);
+			Debug.LogWarning("AI : DEFENSE : Offense = " + diffAttack + ", Deffense = " + diffDefense + ", piece = " + mostDefensePiece);
 			if(GlobalDictionary.instance.showAIDebug)
 				TestMoving (mostDefensePiece, mostDefenseBlock);
 			ProcessAIInput (mostDefenseBlock.row, mostDefenseBlock.column, mostDefensePiece);
@@ -464,8 +464,8 @@ public class Board : MonoBehaviour {
 		// A king on the block counts as a 5000-point swing and ends the simulation.
 		if(block.blockOwner && block.blockOwner.type == GlobalDictionary.PieceType.KING)
 		{
-			exWhite+=5000f;
-			exBlack-=5000f;
+			exWhite+=GlobalDictionary.KING_VALUE;
+			exBlack-=GlobalDictionary.KING_VALUE;
 			isExchange = true;
 		}
 		else if(block && block.isWhiteAttackable && block.isBlackAttackable && block.blockOwner.kingdom == o)
@@ -624,9 +624,9 @@ public class Board : MonoBehaviour {
 		}
 		
 		// updating blackAttackPoint & whiteAttackPoint
-		for(int i = 0; i < 8; i++)
+		for(int i = 0; i < GlobalDictionary.MAX_ROW; i++)
 		{
-			for(int j = 0; j < 8; j++)
+			for(int j = 0; j < GlobalDictionary.MAX_COLUMN; j++)
 			{
 				blocks[i][j].EvaluateValue();
 				
@@ -757,9 +757,9 @@ public class Board : MonoBehaviour {
 		BoardBlock[] preNeighbors = new BoardBlock[8];
 		if(kingdom == GlobalDictionary.Kingdom.WHITE)
 		{
-			for(int i = 0; i < 8; i++)
+			for(int i = 0; i < GlobalDictionary.MAX_ROW; i++)
 			{
-				for(int j = 0; j < 8; j++)
+				for(int j = 0; j < GlobalDictionary.MAX_COLUMN; j++)
 				{
 					int dr = Mathf.Abs(whiteKing.Row() - blocks[i][j].row);
 					int dc = Mathf.Abs(whiteKing.Column() - blocks[i][j].column);
@@ -774,9 +774,9 @@ public class Board : MonoBehaviour {
 		}
 		else
 		{
-			for(int i = 0; i < 8; i++)
+			for(int i = 0; i < GlobalDictionary.MAX_ROW; i++)
 			{
-				for(int j = 0; j < 8; j++)
+				for(int j = 0; j < GlobalDictionary.MAX_COLUMN; j++)
 				{
 					int dr = Mathf.Abs(blackKing.Row() - blocks[i][j].row);
 					int dc = Mathf.Abs(blackKing.Column() - blocks[i][j].column);
@@ -810,7 +810,7 @@ public class Board : MonoBehaviour {
 		Piece victim = null;
 		if(target.blockOwner && target.blockOwner.kingdom != turn)
 		{
-			victim = (Piece)target.blockOwner;
+			victim = target.blockOwner;
 			victim.isAlive = false;
 		}
 		if(target.isEnPassant)
@@ -875,22 +875,22 @@ public class Board : MonoBehaviour {
 	/// </summary>
 	private bool IsDeadKing()
 	{
-		Piece[] _preys = null;
+		Piece[] sidePieces = null;
 		if(turn == GlobalDictionary.Kingdom.BLACK)
 		{
-			_preys = blacks;
+			sidePieces = blacks;
 		}
 		else
 		{
-			_preys = whites;
+			sidePieces = whites;
 		}
 		
 		int moveCount = 0;
 		int moveSuccessCount = 0;
 		
-		for(int k = 0; k < _preys.Length; k++)
+		for(int k = 0; k < sidePieces.Length; k++)
 		{
-			Piece piece = _preys[k];
+			Piece piece = sidePieces[k];
 			if(!piece.isAlive)
 				continue;
 			
@@ -902,7 +902,7 @@ public class Board : MonoBehaviour {
 			{
 				for(int i = 0, iend = moveCandidates.Length; i < iend; i++)
 				{
-					// btach update
+					// batch update
 					// Process Touch
 					Piece victim = null;
 					if(moveCandidates[i].blockOwner && moveCandidates[i].blockOwner.kingdom != turn)
@@ -973,15 +973,15 @@ public class Board : MonoBehaviour {
 	{
 		float prevAttackPoint;
 		float currAttackPoint;
-		Piece[] _preys = null;
+		Piece[] sidePieces = null;
 		if(turn == GlobalDictionary.Kingdom.BLACK)
 		{
-			_preys = blacks;
+			sidePieces = blacks;
 			currAttackPoint = blackAttackPoint;
 		}
 		else
 		{
-			_preys = whites;
+			sidePieces = whites;
 			currAttackPoint = whiteAttackPoint;
 		}
 		prevAttackPoint = currAttackPoint;
@@ -992,9 +992,9 @@ public class Board : MonoBehaviour {
 		mostAttackPiece = null;
 		mostAttackBlock = null;
 		
-		for(int k = 0; k < _preys.Length; k++)
+		for(int k = 0; k < sidePieces.Length; k++)
 		{
-			Piece attackerPiece = _preys[k];
+			Piece attackerPiece = sidePieces[k];
 			if(!attackerPiece.isAlive)
 				continue;
 			
@@ -1002,10 +1002,10 @@ public class Board : MonoBehaviour {
 			
 			focusedPiece = attackerPiece;
 			
-			BoardBlock[] moveCandidates = new BoardBlock[64];
+			BoardBlock[] moveCandidates = new BoardBlock[GlobalDictionary.MAX_ROW * GlobalDictionary.MAX_COLUMN];
 			int count = 0;
-			for(int i = 0; i < 8; i++) {
-				for(int j = 0; j < 8; j++) {
+			for(int i = 0; i < GlobalDictionary.MAX_ROW; i++) {
+				for(int j = 0; j < GlobalDictionary.MAX_COLUMN; j++) {
 					if(blocks[i][j].IsMovable(attackerPiece)) {
 						moveCandidates[count++] = blocks[i][j];
 					}
@@ -1016,7 +1016,7 @@ public class Board : MonoBehaviour {
 			{
 				float result = 0;
 				
-				// btach update
+				// batch update
 				// Process Touch
 				Piece victim = null;
 				if(moveCandidates[i].blockOwner && moveCandidates[i].blockOwner.kingdom != turn)
@@ -1050,25 +1050,25 @@ public class Board : MonoBehaviour {
 				if(GlobalDictionary.instance.showAIDebug)	Debug.Log("AI : " + attackerPiece + " at " + attackerPiece.position + " => " + moveCandidates[i].GetPosition() + " then victim = " + victim + ", result = " + result);
 				
 				// determine balance
-				bool _test = true;
+				bool isSafeMove = true;
 				if(turn == GlobalDictionary.Kingdom.BLACK)
 				{
 					// Moves that leave the mover's own king capturable, or that would capture it,
 					// are never chosen.
 					if(blackKingShallDie || victim == blackKing)
 					{
-						_test = false;
+						isSafeMove = false;
 					}
 				}
 				else if(turn == GlobalDictionary.Kingdom.WHITE)
 				{
 					if(whiteKingShallDie || victim == whiteKing)
 					{
-						_test = false;
+						isSafeMove = false;
 					}
 				}
 				
-				if(_test)
+				if(isSafeMove)
 				{
 					if(result > currAttackPoint)
 					{
@@ -1123,15 +1123,15 @@ public class Board : MonoBehaviour {
 	{
 		float prevAttackPoint;
 		float currAttackPoint;
-		Piece[] _preys = null;
+		Piece[] sidePieces = null;
 		if(turn == GlobalDictionary.Kingdom.BLACK)
 		{
-			_preys = blacks;
+			sidePieces = blacks;
 			currAttackPoint = whiteAttackPoint;
 		}
 		else
 		{
-			_preys = whites;
+			sidePieces = whites;
 			currAttackPoint = blackAttackPoint;
 		}
 		prevAttackPoint = currAttackPoint;
@@ -1139,9 +1139,9 @@ public class Board : MonoBehaviour {
 		mostDefensePiece = null;
 		mostDefenseBlock = null;
 		
-		for(int k = 0; k < _preys.Length; k++)
+		for(int k = 0; k < sidePieces.Length; k++)
 		{
-			Piece attackerPiece = _preys[k];
+			Piece attackerPiece = sidePieces[k];
 			if(!attackerPiece.isAlive)
 				continue;
 			
@@ -1155,7 +1155,7 @@ public class Board : MonoBehaviour {
 			{
 				float result = 0;
 				
-				// btach update
+				// batch update
 				// Process Touch
 				Piece victim = null;
 				if(moveCandidates[i].blockOwner && moveCandidates[i].blockOwner.kingdom != turn)
@@ -1186,23 +1186,23 @@ public class Board : MonoBehaviour {
 				if(GlobalDictionary.instance.showAIDebug)	Debug.Log("AI : " + attackerPiece + " at " + attackerPiece.position + " => " + moveCandidates[i].GetPosition() + " then victim = " + victim + ", result = " + result);
 				
 				// determine balance
-				bool _test = true;
+				bool isSafeMove = true;
 				if(turn == GlobalDictionary.Kingdom.BLACK)
 				{
 					if(blackKingShallDie || victim == blackKing)
 					{
-						_test = false;
+						isSafeMove = false;
 					}
 				}
 				else if(turn == GlobalDictionary.Kingdom.WHITE)
 				{
 					if(whiteKingShallDie || victim == whiteKing)
 					{
-						_test = false;
+						isSafeMove = false;
 					}
 				}
 				
-				if(_test)
+				if(isSafeMove)
 				{
 					if(result < currAttackPoint)
 					{
@@ -1348,9 +1348,9 @@ public class Board : MonoBehaviour {
 		{
 			TurnOnModelAfterBattle();
 			
-			for(int i=0;i<8;i++)
+			for(int i=0;i<GlobalDictionary.MAX_ROW;i++)
 			{
-				for(int j=0;j<8;j++)
+				for(int j=0;j<GlobalDictionary.MAX_COLUMN;j++)
 				{
 					blocks[i][j].enabled = true;
 				}
@@ -1491,8 +1491,8 @@ public class Board : MonoBehaviour {
 		{
 			if(whites[i].isAlive)
 			{
-				BoardBlock[] moblocks = GetMovableBlocks(whites[i]);
-				if(moblocks != null && moblocks.Length > 0)
+				BoardBlock[] movableBlocks = GetMovableBlocks(whites[i]);
+				if(movableBlocks != null && movableBlocks.Length > 0)
 				{
 					movableWhites++;
 				}
@@ -1503,8 +1503,8 @@ public class Board : MonoBehaviour {
 		{
 			if(blacks[i].isAlive)
 			{
-				BoardBlock[] moblocks = GetMovableBlocks(blacks[i]);
-				if(moblocks != null && moblocks.Length > 0)
+				BoardBlock[] movableBlocks = GetMovableBlocks(blacks[i]);
+				if(movableBlocks != null && movableBlocks.Length > 0)
 				{
 					movableBlacks++;
 				}
@@ -1516,7 +1516,7 @@ public class Board : MonoBehaviour {
 	{	
 		if(adManagher != null)
 		{
-			adManagher.ShowInterstialAd();
+			adManagher.ShowInterstitialAd();
 		}
 		
 		// Log Game Analysis.
@@ -1533,7 +1533,7 @@ public class Board : MonoBehaviour {
 			{
 				Debug.Log("Black Wins");
 				GameObject newResult = (GameObject)Instantiate(GlobalDictionary.instance.blackWin);
-				ResultPopUp newGameState = (ResultPopUp)newResult.GetComponent<ResultPopUp>();
+				ResultPopUp newGameState = newResult.GetComponent<ResultPopUp>();
 				newGameState.board = this;
 			}
 			break;
@@ -1542,7 +1542,7 @@ public class Board : MonoBehaviour {
 			{
 				Debug.Log("White Wins");
 				GameObject newResult = (GameObject)Instantiate(GlobalDictionary.instance.whiteWin);
-				ResultPopUp newGameState = (ResultPopUp)newResult.GetComponent<ResultPopUp>();
+				ResultPopUp newGameState = newResult.GetComponent<ResultPopUp>();
 				newGameState.board = this;
 			}
 			break;
@@ -1551,7 +1551,7 @@ public class Board : MonoBehaviour {
 			{
 				Debug.Log("Draw");
 				GameObject newResult = (GameObject)Instantiate(GlobalDictionary.instance.draw);
-				ResultPopUp newGameState = (ResultPopUp)newResult.GetComponent<ResultPopUp>();
+				ResultPopUp newGameState = newResult.GetComponent<ResultPopUp>();
 				newGameState.board = this;
 			}
 			break;
@@ -1658,7 +1658,7 @@ public class Board : MonoBehaviour {
 	{
 		Debug.Log("ProcessChessInput : " + row + ", " + column);
 		// Do not touch out of range them.
-		if(row >= 0 && row < 8 && column >= 0 && column < 8) {	// check range touch
+		if(row >= 0 && row < GlobalDictionary.MAX_ROW && column >= 0 && column < GlobalDictionary.MAX_COLUMN) {	// check range touch
 			
 			// If there's focused chess piece
 			if(focusedPiece) {
@@ -1926,9 +1926,9 @@ public class Board : MonoBehaviour {
 			TurnOffModelForBattle(attacker, defender);
 		}
 		
-		for(int i=0;i<8;i++)
+		for(int i=0;i<GlobalDictionary.MAX_ROW;i++)
 		{
-			for(int j=0;j<8;j++)
+			for(int j=0;j<GlobalDictionary.MAX_COLUMN;j++)
 			{
 				blocks[i][j].enabled = false;
 			}
@@ -2196,7 +2196,7 @@ public class Board : MonoBehaviour {
 	// For Initial Setups
 	private void SetUp() {
 		// Blocks
-		blocks = new BoardBlock[8][];
+		blocks = new BoardBlock[GlobalDictionary.MAX_ROW][];
 		
 		// Block Group
 		GameObject blockGroup = new GameObject();
@@ -2206,10 +2206,10 @@ public class Board : MonoBehaviour {
 		blockGroup.transform.parent = transform;
 		
 		// Create Blocks
-		for(int i = 0; i < 8; i++) {
-			blocks[i] = new BoardBlock[8];
+		for(int i = 0; i < GlobalDictionary.MAX_ROW; i++) {
+			blocks[i] = new BoardBlock[GlobalDictionary.MAX_COLUMN];
 			
-			for(int j=0; j<8; j++) {
+			for(int j=0; j<GlobalDictionary.MAX_COLUMN; j++) {
 				GameObject newBlockGameObject = new GameObject();
 				newBlockGameObject.name = "Block [" + i + ", " + j + "]";
 				
@@ -2272,11 +2272,11 @@ public class Board : MonoBehaviour {
 	/// </summary>
 	public BoardBlock[] GetMovableBlocks(Piece piece)
 	{
-		BoardBlock[] preBlocks = new BoardBlock[64];
+		BoardBlock[] preBlocks = new BoardBlock[GlobalDictionary.MAX_ROW * GlobalDictionary.MAX_COLUMN];
 		int index = 0;
 		
-		for(int i = 0; i < 8; i++) {
-			for(int j = 0; j < 8; j++) {
+		for(int i = 0; i < GlobalDictionary.MAX_ROW; i++) {
+			for(int j = 0; j < GlobalDictionary.MAX_COLUMN; j++) {
 				if(blocks[i][j].IsMovable(piece)) {
 					preBlocks[index++] = blocks[i][j];
 				}

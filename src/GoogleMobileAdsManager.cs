@@ -46,7 +46,7 @@ public class GoogleMobileAdsManager : MonoBehaviour {
 	/// Waits, checking every half second, until an interstitial is loaded and shown; there is no
 	/// limit on how long it keeps trying.
 	/// </summary>
-	public void ShowInterstialAd()
+	public void ShowInterstitialAd()
 	{
 		StartCoroutine(ShowScreenAd());
 	}

@@ -53,7 +53,7 @@ public class InGameQuitBanner : MonoBehaviour {
 		{
 			Debug.Log( "Chess Of Knight : Re-START Amigo!");
 			if(GoogleMobileAdsManager.instance!=null)
-				GoogleMobileAdsManager.instance.ShowInterstialAd();
+				GoogleMobileAdsManager.instance.ShowInterstitialAd();
 			GUIRoot.instance.HideQuit();
 			//	Destory the singleton from the architechture...
 			Destroy(GUIRoot.instance);
