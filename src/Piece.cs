@@ -75,7 +75,7 @@ public class Piece : MonoBehaviour {
 		
 		UpdateName();
 		
-		LocateInitaialPosition();
+		LocateInitialPosition();
 		
 		BuildUpModel();
 	}
@@ -128,7 +128,7 @@ public class Piece : MonoBehaviour {
 	/// Black is turned 180 degrees to face white. Rooks, knights and bishops accept index 0 or 1
 	/// only; any other index logs an error and leaves the piece unplaced.
 	/// </summary>
-	void LocateInitaialPosition () {
+	void LocateInitialPosition () {
 
 		if (kingdom == GlobalDictionary.Kingdom.BLACK){
 			
@@ -149,7 +149,7 @@ public class Piece : MonoBehaviour {
 					SetPositionInstant("8h");
 				}
 				else{
-					LogError("LocateInitaialPosition : Invalid indexInType : "+indexInType);
+					LogError("LocateInitialPosition : Invalid indexInType : "+indexInType);
 				}
 				break;
 			case GlobalDictionary.PieceType.KNIGHT :
@@ -160,7 +160,7 @@ public class Piece : MonoBehaviour {
 					SetPositionInstant("8g");
 				}
 				else{
-					LogError("LocateInitaialPosition : Invalid indexInType : "+indexInType);
+					LogError("LocateInitialPosition : Invalid indexInType : "+indexInType);
 				}
 				break;
 			case GlobalDictionary.PieceType.BISHOP :
@@ -171,7 +171,7 @@ public class Piece : MonoBehaviour {
 					SetPositionInstant("8f");
 				}
 				else{
-					LogError("LocateInitaialPosition : Invalid indexInType : "+indexInType);
+					LogError("LocateInitialPosition : Invalid indexInType : "+indexInType);
 				}
 				break;
 			case GlobalDictionary.PieceType.PAWN :
@@ -182,7 +182,7 @@ public class Piece : MonoBehaviour {
 				SetPositionInstant(pos);
 				break;
 			default :
-				LogError("LocateInitaialPosition : Invalid type : "+type);
+				LogError("LocateInitialPosition : Invalid type : "+type);
 				break;
 			}
 		}
@@ -203,7 +203,7 @@ public class Piece : MonoBehaviour {
 					SetPositionInstant("1h");
 				}
 				else{
-					LogError("LocateInitaialPosition : Invalid indexInType : "+indexInType);
+					LogError("LocateInitialPosition : Invalid indexInType : "+indexInType);
 				}
 				break;
 			case GlobalDictionary.PieceType.KNIGHT :
@@ -214,7 +214,7 @@ public class Piece : MonoBehaviour {
 					SetPositionInstant("1g");
 				}
 				else{
-					LogError("LocateInitaialPosition : Invalid indexInType : "+indexInType);
+					LogError("LocateInitialPosition : Invalid indexInType : "+indexInType);
 				}
 				break;
 			case GlobalDictionary.PieceType.BISHOP :
@@ -225,7 +225,7 @@ public class Piece : MonoBehaviour {
 					SetPositionInstant("1f");
 				}
 				else{
-					LogError("LocateInitaialPosition : Invalid indexInType : "+indexInType);
+					LogError("LocateInitialPosition : Invalid indexInType : "+indexInType);
 				}
 				break;
 			case GlobalDictionary.PieceType.PAWN :
@@ -234,7 +234,7 @@ public class Piece : MonoBehaviour {
 				SetPositionInstant(pos);
 				break;
 			default :
-				LogError("LocateInitaialPosition : Invalid type : "+type);
+				LogError("LocateInitialPosition : Invalid type : "+type);
 				break;
 			}
 		}
@@ -342,7 +342,7 @@ public class Piece : MonoBehaviour {
 			model.transform.localPosition = new Vector3 (0, 0, 0);
 			model.transform.localRotation = Quaternion.identity;
 			
-			value = 125;
+			value = GlobalDictionary.BISHOP_VALUE;
 			attackType = GlobalDictionary.AttackType.RANGE;
 		}
 		else{
@@ -361,7 +361,7 @@ public class Piece : MonoBehaviour {
 			model.transform.localPosition = new Vector3 (0, 0, 0);
 			model.transform.localRotation = Quaternion.identity;
 			
-			value = 10;
+			value = GlobalDictionary.PAWN_VALUE;
 			attackType = GlobalDictionary.AttackType.MELEE;
 		}
 		else{
@@ -380,7 +380,7 @@ public class Piece : MonoBehaviour {
 			model.transform.localPosition = new Vector3 (0, 0, 0);
 			model.transform.localRotation = Quaternion.identity;
 			
-			value = 250;
+			value = GlobalDictionary.ROOK_VALUE;
 			attackType = GlobalDictionary.AttackType.MELEE;
 		}
 		else{
@@ -399,7 +399,7 @@ public class Piece : MonoBehaviour {
 			model.transform.localPosition = new Vector3 (0, 0, 0);
 			model.transform.localRotation = Quaternion.identity;
 			
-			value = 60;
+			value = GlobalDictionary.KNIGHT_VALUE;
 			attackType = GlobalDictionary.AttackType.MELEE;
 		}
 		else{
@@ -418,7 +418,7 @@ public class Piece : MonoBehaviour {
 			model.transform.localPosition = new Vector3 (0, 0, 0);
 			model.transform.localRotation = Quaternion.identity;
 			
-			value = 500;
+			value = GlobalDictionary.QUEEN_VALUE;
 			attackType = GlobalDictionary.AttackType.RANGE;
 		}
 		else{
@@ -437,7 +437,7 @@ public class Piece : MonoBehaviour {
 			model.transform.localPosition = new Vector3 (0, 0, 0);
 			model.transform.localRotation = Quaternion.identity;
 			
-			value = 5000;
+			value = GlobalDictionary.KING_VALUE;
 			attackType = GlobalDictionary.AttackType.MELEE;
 		}
 		else{
@@ -457,7 +457,7 @@ public class Piece : MonoBehaviour {
 			model.transform.localPosition = new Vector3 (0, 0, 0);
 			model.transform.localRotation = Quaternion.identity;
 			
-			value = 10;
+			value = GlobalDictionary.PAWN_VALUE;
 			attackType = GlobalDictionary.AttackType.MELEE;
 		}
 		else{
@@ -476,7 +476,7 @@ public class Piece : MonoBehaviour {
 			model.transform.localPosition = new Vector3 (0, 0, 0);
 			model.transform.localRotation = Quaternion.identity;
 			
-			value = 125;
+			value = GlobalDictionary.BISHOP_VALUE;
 			attackType = GlobalDictionary.AttackType.RANGE;
 		}
 		else{
@@ -495,7 +495,7 @@ public class Piece : MonoBehaviour {
 			model.transform.localPosition = new Vector3 (0, 0, 0);
 			model.transform.localRotation = Quaternion.identity;
 			
-			value = 250;
+			value = GlobalDictionary.ROOK_VALUE;
 			attackType = GlobalDictionary.AttackType.MELEE;
 		}
 		else{
@@ -514,7 +514,7 @@ public class Piece : MonoBehaviour {
 			model.transform.localPosition = new Vector3 (0, 0, 0);
 			model.transform.localRotation = Quaternion.identity;
 			
-			value = 60;
+			value = GlobalDictionary.KNIGHT_VALUE;
 			attackType = GlobalDictionary.AttackType.MELEE;
 		}
 		else{
@@ -533,7 +533,7 @@ public class Piece : MonoBehaviour {
 			model.transform.localPosition = new Vector3 (0, 0, 0);
 			model.transform.localRotation = Quaternion.identity;
 			
-			value = 5000;
+			value = GlobalDictionary.KING_VALUE;
 			attackType = GlobalDictionary.AttackType.MELEE;
 		}
 		else{
@@ -552,7 +552,7 @@ public class Piece : MonoBehaviour {
 			model.transform.localPosition = new Vector3 (0, 0, 0);
 			model.transform.localRotation = Quaternion.identity;
 			
-			value = 500;
+			value = GlobalDictionary.QUEEN_VALUE;
 			attackType = GlobalDictionary.AttackType.RANGE;
 		}
 		else{
@@ -752,7 +752,7 @@ public class Piece : MonoBehaviour {
 					}
 				}
 				else{
-					value = Mathf.Lerp(10, 60, ratio);
+					value = Mathf.Lerp(GlobalDictionary.PAWN_VALUE, GlobalDictionary.KNIGHT_VALUE, ratio);
 				}
 			}
 			else{
@@ -770,7 +770,7 @@ public class Piece : MonoBehaviour {
 					}
 				}
 				else{
-					value = Mathf.Lerp(10, 60, ratio);
+					value = Mathf.Lerp(GlobalDictionary.PAWN_VALUE, GlobalDictionary.KNIGHT_VALUE, ratio);
 				}
 			}
 		}
@@ -792,7 +792,7 @@ public class Piece : MonoBehaviour {
 				ratio = (rowIndex-1) / 6f;
 				
 				if(rowIndex == 7){
-					value = 500;
+					value = GlobalDictionary.QUEEN_VALUE;
 				}
 				else if(rowIndex == 6){
 					
@@ -800,11 +800,11 @@ public class Piece : MonoBehaviour {
 						value = 450;
 					}
 					else{
-						value = Mathf.Lerp(10, 60, ratio);
+						value = Mathf.Lerp(GlobalDictionary.PAWN_VALUE, GlobalDictionary.KNIGHT_VALUE, ratio);
 					}
 				}
 				else{
-					value = Mathf.Lerp(10, 60, ratio);
+					value = Mathf.Lerp(GlobalDictionary.PAWN_VALUE, GlobalDictionary.KNIGHT_VALUE, ratio);
 				}
 			}
 			else{
@@ -812,7 +812,7 @@ public class Piece : MonoBehaviour {
 				ratio = (6 - rowIndex) / 6f;
 				
 				if(rowIndex == 0){
-					value = 500;
+					value = GlobalDictionary.QUEEN_VALUE;
 				}
 				else if(rowIndex == 1){
 					
@@ -820,11 +820,11 @@ public class Piece : MonoBehaviour {
 						value = 450;
 					}
 					else{
-						value = Mathf.Lerp(10, 60, ratio);
+						value = Mathf.Lerp(GlobalDictionary.PAWN_VALUE, GlobalDictionary.KNIGHT_VALUE, ratio);
 					}
 				}
 				else{
-					value = Mathf.Lerp(10, 60, ratio);
+					value = Mathf.Lerp(GlobalDictionary.PAWN_VALUE, GlobalDictionary.KNIGHT_VALUE, ratio);
 				}
 			}
 		}
@@ -847,11 +847,11 @@ public class Piece : MonoBehaviour {
 	}
 
 	public int Row () {
-		return (int)rowIndex;
+		return rowIndex;
 	}
 
 	public int Column () {
-		return (int)columnIndex;
+		return columnIndex;
 	}
 
 
@@ -868,19 +868,19 @@ public class Piece : MonoBehaviour {
 		switch(type){
 		case GlobalDictionary.PieceType.QUEEEN :
 			this.type = type;
-			value = 500;
+			value = GlobalDictionary.QUEEN_VALUE;
 			break;
 		case GlobalDictionary.PieceType.ROOK :
 			this.type = type;
-			value = 250;
+			value = GlobalDictionary.ROOK_VALUE;
 			break;
 		case GlobalDictionary.PieceType.BISHOP :
 			this.type = type;
-			value = 125;
+			value = GlobalDictionary.BISHOP_VALUE;
 			break;
 		case GlobalDictionary.PieceType.KNIGHT :
 			this.type = type;
-			value = 60;
+			value = GlobalDictionary.KNIGHT_VALUE;
 			break;
 		default :
 			Debug.LogError("Piece : Promotion Error : Unexpected Type = "+type);
