@@ -40,7 +40,7 @@ public class BlackBishopActionControl : ChampionActionControl
 	/// <summary>
 	/// 현 위치에 마법을 시전하는 함수.
 	/// </summary>
-	public IEnumerator SpellMaginc()
+	public IEnumerator SpellMagic()
 	{
 		// Both timers are set to 100 so that DoAI and the normal attack cooldown stay blocked
 		// while the cast runs; they are reset at the end.
@@ -99,7 +99,7 @@ public class BlackBishopActionControl : ChampionActionControl
 						{
 							if( action < 15 )
 							{
-								StartCoroutine( SpellMaginc() );
+								StartCoroutine( SpellMagic() );
 							}
 							else
 							{

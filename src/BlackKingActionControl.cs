@@ -36,7 +36,7 @@ public class BlackKingActionControl : ChampionActionControl
 	/// <summary>
 	/// 연속 베기를 하는 함수.
 	/// </summary>
-	public IEnumerator ChaingSlash()
+	public IEnumerator ChainSlash()
 	{
 		// The timers are raised to 100 so that no other action starts while the chain plays.
 		aiCoolTime											= 100f;	// AI 필요
@@ -89,7 +89,7 @@ public class BlackKingActionControl : ChampionActionControl
 						{
 							if( action < 20 )
 							{
-								StartCoroutine( ChaingSlash() );
+								StartCoroutine( ChainSlash() );
 							}
 							else
 							{

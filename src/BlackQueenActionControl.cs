@@ -44,7 +44,7 @@ public class BlackQueenActionControl : ChampionActionControl
 	/// <summary>
 	/// 현 위치에 마법을 시전하는 함수.
 	/// </summary>
-	public IEnumerator SpellMaginc()
+	public IEnumerator SpellMagic()
 	{
 		aiCoolTime											= 100f;	// AI 필요
 		coolTime											= 100f;
@@ -123,10 +123,10 @@ public class BlackQueenActionControl : ChampionActionControl
 						else if( energy < 50 )
 						{
 							if( action > 70 )
-								StartCoroutine( SpellMaginc() );
+								StartCoroutine( SpellMagic() );
 						}
 						else if( action > 85 )
-							StartCoroutine( SpellMaginc() );
+							StartCoroutine( SpellMagic() );
 						break;
 					case GlobalDictionary.ChampionActionState.GUARD:		// 막기 상태에서 공격
 						if( action < 65 )

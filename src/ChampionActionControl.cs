@@ -490,8 +490,8 @@ public class ChampionActionControl : MonoBehaviour
 		if(enemy.hitEffect)
 		{
 			GameObject obj = (GameObject)Instantiate(enemy.hitEffect, position, Quaternion.identity);
-			// Spawned effects go on layer 11.
-			obj.layer = 11;
+			// Spawned effects go on the in-game UI layer.
+			obj.layer = GlobalDictionary.LAYER_INGAME_UI;
 		}
 		
 		if(damagedSound && GlobalDictionary.instance.sfxAudioSource)
@@ -506,7 +506,7 @@ public class ChampionActionControl : MonoBehaviour
 		if(guardEffect)
 		{
 			GameObject obj = (GameObject)Instantiate(guardEffect, position, Quaternion.identity);
-			obj.layer = 11;
+			obj.layer = GlobalDictionary.LAYER_INGAME_UI;
 		}
 		
 		if(blockingSound && GlobalDictionary.instance.sfxAudioSource)

@@ -351,13 +351,13 @@ public class WhiteKingActionControl : ChampionActionControl {
 		
 		// Waits at most about 2 s for the idle clip to stop, then a further 1.5 s before control
 		// returns.
-		float maxWeight = 2;
+		float maxWait = 2;
 		
 		while(animation.IsPlaying(normal.name))
 		{
 			yield return new WaitForSeconds(0.1f);
-			maxWeight -= 0.1f;
-			if(maxWeight < 0)
+			maxWait -= 0.1f;
+			if(maxWait < 0)
 				break;
 		}
 		

@@ -140,7 +140,7 @@ public class WhiteKnightActionControl : ChampionActionControl
 			if (input) {
 				fingerPosition.z = 0;
 				fingerPosition.x = input.current.x * GUIRoot.instance.width + GUIRoot.instance.guiViewXOffset;
-				fingerPosition.y = (input.current.y) * GUIRoot.instance.screenHeight + GUIRoot.instance.guiViewYOffset;
+				fingerPosition.y = input.current.y * GUIRoot.instance.screenHeight + GUIRoot.instance.guiViewYOffset;
 
 				// Holding the right mouse button counts as a touch, which allows guarding with a
 				// mouse.
@@ -352,7 +352,7 @@ public class WhiteKnightActionControl : ChampionActionControl
 				clone.transform.localScale = point.localScale;
 			}
 
-			if (sound && sound && GlobalDictionary.instance.sfxAudioSource) {
+			if (sound && GlobalDictionary.instance.sfxAudioSource) {
 				GlobalDictionary.instance.sfxAudioSource.PlayOneShot (sound);
 			}
 		}
@@ -628,16 +628,16 @@ public class WhiteKnightActionControl : ChampionActionControl
 		coolTime = 1f;
 		aiCoolTime = 1f;
 
-		float maxWeight = 2f;
+		float maxWait = 2f;
 
 		// This waits while the queued normal clip plays, but gives up after about 2 seconds (20
 		// steps of 0.1).
 		while (knightAnimation.IsPlaying (normal.name)) {
 			yield return new WaitForSeconds (0.1f);
 
-			maxWeight -= 0.1f;
+			maxWait -= 0.1f;
 
-			if (maxWeight < 0) {
+			if (maxWait < 0) {
 				break;
 			}
 		}
