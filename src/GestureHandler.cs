@@ -69,7 +69,7 @@ public class GestureHandler : MonoBehaviour
 		endCallback = new GestureCallback(callBackNothing);
 		successHandler = new SuccessHandler(successEffect_StandAlone);
 		// Hit radius is 7% of screen width, e.g. 1920 px gives 134.4 px.
-		inputRadius = (float)(Screen.width*0.07f);
+		inputRadius = Screen.width*0.07f;
 	}
 	
 	void Start () 
@@ -140,7 +140,7 @@ public class GestureHandler : MonoBehaviour
 		GameObject _c = new GameObject("InvisibleButton");
 		_c.transform.position = currentPos;
 		_c.transform.parent = transform;
-		BoxCollider _box = _c.AddComponent<BoxCollider>() as BoxCollider;
+		BoxCollider _box = _c.AddComponent<BoxCollider>();
 		_box.isTrigger = true;
 		_box.size = colliderSizeVector;
 		
@@ -151,8 +151,8 @@ public class GestureHandler : MonoBehaviour
 			colliderSet[renderTerminalIdx] = _box;
 		}
 
-		GestureOrderCtrl _ctrl = _c.AddComponent<GestureOrderCtrl>() as GestureOrderCtrl;
-		_ctrl.GetComponent<GestureOrderCtrl>().SetGestureOrder(renderTerminalIdx);
+		GestureOrderCtrl _ctrl = _c.AddComponent<GestureOrderCtrl>();
+		_ctrl.SetGestureOrder(renderTerminalIdx);
 
 		// renderTerminalIdx advances here; reaching vertexCount ends drawing and makes the input
 		// trailer.
@@ -175,9 +175,9 @@ public class GestureHandler : MonoBehaviour
 	void makeTrailer()
 	{
 		trailer = new GameObject("InputTrailer");
-		trailer.layer = 5;
+		trailer.layer = GlobalDictionary.LAYER_UI;
 
-		TrailRenderer _render = trailer.AddComponent<TrailRenderer>() as TrailRenderer;
+		TrailRenderer _render = trailer.AddComponent<TrailRenderer>();
 		_render.startWidth = 100;
 		_render.endWidth = 100;
 		_render.time = 0.35f;
@@ -191,9 +191,9 @@ public class GestureHandler : MonoBehaviour
 	void makeGestureTrailer()
 	{
 		gestureTrailer = new GameObject("GestureTrailer");
-		gestureTrailer.layer = 5;
+		gestureTrailer.layer = GlobalDictionary.LAYER_UI;
 
-		TrailRenderer _render = gestureTrailer.AddComponent<TrailRenderer>() as TrailRenderer;
+		TrailRenderer _render = gestureTrailer.AddComponent<TrailRenderer>();
 		_render.startWidth = 100;
 		_render.endWidth = 100;
 		// Infinite trail time keeps the whole traced path visible.
@@ -636,7 +636,7 @@ public class GestureHandler : MonoBehaviour
 	void initLineRender()
 	{
 		// Adds a new LineRenderer each call, so this should run once per object.
-		lineRenderer = gameObject.AddComponent<LineRenderer>() as LineRenderer;
+		lineRenderer = gameObject.AddComponent<LineRenderer>();
 		lineRenderer.sharedMaterial = lineMaterial;
 		lineRenderer.SetVertexCount(vertexCount);
 		lineRenderer.SetWidth(40,40);
@@ -647,8 +647,8 @@ public class GestureHandler : MonoBehaviour
 		_lineGo.transform.localPosition = Vector3.zero;
 		_lineGo.transform.localRotation = Quaternion.identity;
 		_lineGo.transform.localScale = new Vector3(1,1,1);
-		_lineGo.layer = 5;
-		lineRenderer2 = _lineGo.AddComponent<LineRenderer>() as LineRenderer;
+		_lineGo.layer = GlobalDictionary.LAYER_UI;
+		lineRenderer2 = _lineGo.AddComponent<LineRenderer>();
 		lineRenderer2.sharedMaterial = lineMaterial;
 		lineRenderer2.SetVertexCount(vertexCount);
 		lineRenderer2.SetWidth(10,40);

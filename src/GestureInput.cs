@@ -22,13 +22,13 @@ public class GestureInput : InputManager
     public bool isTouching;
     public int touchingCount;
    
-    public Vector2 current; //Position of fisrt Touch
+    public Vector2 current; //Position of first Touch
     public Vector2 start;
     public Vector2 end;
     public float travelingDistance;
     public float touchDistance;
     public float touchingTime;
-    public float touchInterval; //interval from preious touch
+    public float touchInterval; //interval from previous touch
     public bool isFingerTouch;
     public bool touch;
     public bool slideUp;
@@ -146,8 +146,8 @@ public class GestureInput : InputManager
                 isTouching = true;
                 touchingTime = 0;
                 touchInterval = intervalFromLastTocuh;
-                start.x = ((float)Input.mousePosition.x) / ((float)Screen.width);
-                start.y = ((float)Input.mousePosition.y) / ((float)Screen.height);
+                start.x = Input.mousePosition.x / Screen.width;
+                start.y = Input.mousePosition.y / Screen.height;
                 current = start;
             }
         }
@@ -224,8 +224,8 @@ public class GestureInput : InputManager
                 // Raising touchingCount on release sets up the next press for a new gesture.
                 touchingCount++;
 			}
-			current.x = ((float)Input.mousePosition.x)/((float)Screen.width);
-			current.y = ((float)Input.mousePosition.y)/((float)Screen.height);
+			current.x = Input.mousePosition.x / Screen.width;
+			current.y = Input.mousePosition.y / Screen.height;
 		}
 	}
 
