@@ -47,9 +47,9 @@ public class CameraWorkPath : MonoBehaviour {
 		while( currentIndex < pathNode.Length ){
 			if( pathNode[currentIndex] != null ){
 				// The start pose is taken once per node, so each blend runs from a fixed origin.
-				float origianlFOV = target.fieldOfView;
-				Vector3 origianlPosition = target.transform.position;
-				Quaternion origianlRotation = target.transform.rotation;
+				float originalFOV = target.fieldOfView;
+				Vector3 originalPosition = target.transform.position;
+				Quaternion originalRotation = target.transform.rotation;
 
 				if( pathNode[currentIndex].delay > 0 ){
 					yield return new WaitForSeconds( pathNode[currentIndex].delay );
@@ -61,9 +61,9 @@ public class CameraWorkPath : MonoBehaviour {
 					// speed is the fraction of the move done per second. For example, 0.5 takes 2
 					// seconds. It must be above zero or this loop never ends.
 					phase += Time.deltaTime * pathNode[currentIndex].speed;
-					target.fieldOfView = Mathf.Lerp( origianlFOV, pathNode[currentIndex].cameraSetting.fieldOfView, phase );
-					target.transform.position = Vector3.Slerp(origianlPosition, pathNode[currentIndex].cameraSetting.transform.position, phase);
-					target.transform.rotation = Quaternion.Slerp(origianlRotation, pathNode[currentIndex].cameraSetting.transform.rotation, phase);
+					target.fieldOfView = Mathf.Lerp( originalFOV, pathNode[currentIndex].cameraSetting.fieldOfView, phase );
+					target.transform.position = Vector3.Slerp(originalPosition, pathNode[currentIndex].cameraSetting.transform.position, phase);
+					target.transform.rotation = Quaternion.Slerp(originalRotation, pathNode[currentIndex].cameraSetting.transform.rotation, phase);
 					yield return null;
 				}
 				

@@ -47,7 +47,7 @@ public class DisplayManager : MonoBehaviour {
 	
 		width = Screen.width;
 		height = Screen.height;
-		aspectRatio = (float)width / (float)height;
+		aspectRatio = (float)width / height;
 
 		// Update runs only when screenChangeMonitor is set.
 		enabled = screenChangeMonitor;
@@ -55,7 +55,7 @@ public class DisplayManager : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		float currentAspectRatio = (float)Screen.width / (float)Screen.height;
+		float currentAspectRatio = (float)Screen.width / Screen.height;
 		if ( ( width != Screen.width ) || (height != Screen.height ) || (aspectRatio!=currentAspectRatio)) {
 			// This stays true until UpdateScreen clears it, and consumers poll it.
 			screenChanged = true;

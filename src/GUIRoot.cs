@@ -1,8 +1,5 @@
 using UnityEngine;
 
-using Handheld = UnityEngine.Handheld;
-using Screen = UnityEngine.Screen;
-
 [RequireComponent(typeof(AudioSource))]
 public class GUIRoot : MonoBehaviour {
 
@@ -38,7 +35,7 @@ public class GUIRoot : MonoBehaviour {
 	public float			screenHeight; // width / aspectRatio of screen
 	public float			heightFactor;
 	
-	private int				screentWidth;
+	private int				screenWidth;
 
 	void Awake(){
 		heightFactor = 1.0f;
@@ -64,9 +61,9 @@ public class GUIRoot : MonoBehaviour {
 		// Design height at the fixed width. For example, 1280 / (16/9) = 720.
 		height = width / aspectRatio;
 
-		screentWidth = Screen.width;
+		screenWidth = Screen.width;
 
-		float screenAspectRatio = (float)Screen.width / (float)Screen.height;
+		float screenAspectRatio = (float)Screen.width / Screen.height;
 		Debug.Log ("Resolution : " + Screen.width + " x " + Screen.height);
 
 		// Height the real screen shape needs at the design width. For example, 1280 wide on a 4:3
@@ -93,7 +90,7 @@ public class GUIRoot : MonoBehaviour {
 			return;
 
 		// Only width is watched. Reinitializing also hides every panel and shows the splash again.
-		if (Screen.width != screentWidth) {
+		if (Screen.width != screenWidth) {
 			Debug.Log ("Resolution Change Detected!");
 			Initialize ();
 		}

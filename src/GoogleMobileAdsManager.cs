@@ -53,9 +53,7 @@ public class GoogleMobileAdsManager : MonoBehaviour {
 
 	IEnumerator ShowScreenAd()
 	{
-		int count= 0;
 		while (ShowInterstitial() == false) {
-			count++;
 			yield return new WaitForSeconds (0.5f);
 		} 
 	}

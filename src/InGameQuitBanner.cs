@@ -47,7 +47,7 @@ public class InGameQuitBanner : MonoBehaviour {
 			GUIRoot.instance = null;
 			
 			Destroy(GlobalDictionary.instance);
-			Application.LoadLevel(1);
+			Application.LoadLevel(GlobalDictionary.OPENING_LOAD_LEVEL);
 		}
 		if( restart.IsClicked() )
 		{
@@ -60,7 +60,7 @@ public class InGameQuitBanner : MonoBehaviour {
 			GUIRoot.instance = null;
 			
 			Destroy(GlobalDictionary.instance);
-			Application.LoadLevel(2);
+			Application.LoadLevel(GlobalDictionary.INPLAY_LOAD_LEVEL);
 		}
 	}
 }

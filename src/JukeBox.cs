@@ -18,7 +18,7 @@ public class JukeBox : MonoBehaviour {
 	void Awake () {
 	    currentSpeaker = speakerA;
 		// Scene 1 is the opening scene, so its music starts as soon as the jukebox wakes.
-		if( Application.loadedLevel == 1 )
+		if( Application.loadedLevel == GlobalDictionary.OPENING_LOAD_LEVEL )
 			PlayOpeningBGM();
 	
 		bgmVolume = GlobalDictionary.bgmVolume;

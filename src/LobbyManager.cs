@@ -203,7 +203,7 @@ public class LobbyManager : MonoBehaviour {
 			yield return period;
 		}
 		
-		Application.LoadLevel(2);
+		Application.LoadLevel(GlobalDictionary.INPLAY_LOAD_LEVEL);
 	}
 	
 }

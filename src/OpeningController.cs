@@ -56,7 +56,7 @@ public class OpeningController : MonoBehaviour {
 		whiteRanVal1 = Random.Range(0,7);
 		whiteRanVal2 = Random.Range(8,15);
 		blackRanVal1 = Random.Range(0,7);
-		blackRanVal2 = Random.Range(8,15);;
+		blackRanVal2 = Random.Range(8,15);
 		transformDelegate = transformToChampion;
 		inputController = inputHandler;
 		morphStartTime = Time.time;

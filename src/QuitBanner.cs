@@ -35,17 +35,17 @@ public class QuitBanner : MonoBehaviour {
 		} 
 		
 		if(yes.IsClicked()){
-			if(Application.loadedLevel == 1){
+			if(Application.loadedLevel == GlobalDictionary.OPENING_LOAD_LEVEL){
 				Debug.Log("Chess Of Knight : Bye~");
 				Application.Quit();
-			} else if(Application.loadedLevel == 2){
+			} else if(Application.loadedLevel == GlobalDictionary.INPLAY_LOAD_LEVEL){
 				Debug.Log("Chess Of Knight : Lobby Go Go Sing!");
 				GUIRoot.instance.HideQuit();
 				// Both singletons are destroyed before reloading scene 1, presumably so that scene
 				// can set them up fresh.
 				Destroy (GUIRoot.instance);
 				Destroy (GlobalDictionary.instance);
-				Application.LoadLevel(1);
+				Application.LoadLevel(GlobalDictionary.OPENING_LOAD_LEVEL);
 			}
 		}
 		

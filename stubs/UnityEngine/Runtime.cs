@@ -225,9 +225,4 @@ namespace UnityEngine
 		public readonly float min, max;
 		public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
 	}
-
-	public static class Handheld
-	{
-		public static void Vibrate() { }
-	}
 }
