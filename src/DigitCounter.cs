@@ -41,8 +41,8 @@ public class DigitCounter : MonoBehaviour {
 
 		string	source;
 		char[]	array;
-		char	index;		
-		int		for_size;
+		int		index;
+		int		length;
 
 		Vector3		position;
 
@@ -66,7 +66,7 @@ public class DigitCounter : MonoBehaviour {
 		float	move = 0.0f;
 		
 		// A minus sign maps outside 0 to 9 and is skipped.
-		for(for_size = array.Length, index = (char)0; index < for_size; index ++){
+		for(length = array.Length, index = 0; index < length; index ++){
 			int num = array[index] - '0';
 
 			if( (num >= 0) &&  (num < digit.Length) ){

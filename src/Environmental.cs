@@ -93,7 +93,7 @@ public class Environmental : MonoBehaviour
 			cubeCamera[i].transform.localPosition = Vector3.zero;
 			// A 90-degree field of view on square images makes the six views meet edge to edge.
 			cubeCamera[i].fieldOfView=90;
-			cubeCamera[i].rect = new Rect(0.0f,0.0f,((float)Screen.height),((float)Screen.width));
+			cubeCamera[i].rect = new Rect(0.0f,0.0f,Screen.height,Screen.width);
 			cubeCamera[i].nearClipPlane=0.5f;
 			// Square faces of resolution pixels; changing resolution after the rig is built leaves
 			// these sizes as they were.

@@ -92,8 +92,8 @@ public class HUIButton : Button {
 			
 			height *= GUIRoot.instance.heightFactor;
 			
-			float justX = (float)buttonImg.transform.position.x-width*0.5f - GUIRoot.instance.guiViewXOffset;
-			float justY = (float)(buttonImg.transform.position.y)*GUIRoot.instance.heightFactor+height*0.5f-height - GUIRoot.instance.guiViewYOffset;
+			float justX = buttonImg.transform.position.x-width*0.5f - GUIRoot.instance.guiViewXOffset;
+			float justY = buttonImg.transform.position.y*GUIRoot.instance.heightFactor+height*0.5f-height - GUIRoot.instance.guiViewYOffset;
 
 			buttonRect = new Rect(justX, justY, width, height);
 			

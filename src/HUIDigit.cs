@@ -16,7 +16,7 @@ public class HUIDigit : MonoBehaviour
 	private int current;
 	private int previous;
 	
-	private Quaternion fliped;
+	private Quaternion flipped;
 	
 	void Start(){
 		digit = 0;
@@ -25,11 +25,11 @@ public class HUIDigit : MonoBehaviour
 		number[0].transform.position = transform.position;
 		number[0].transform.rotation = transform.rotation;
 		
-		fliped = Quaternion.Euler(transform.rotation.eulerAngles.x+180, transform.rotation.eulerAngles.y, transform.rotation.eulerAngles.z);
+		flipped = Quaternion.Euler(transform.rotation.eulerAngles.x+180, transform.rotation.eulerAngles.y, transform.rotation.eulerAngles.z);
 		
 		for(int i = 1; i < number.Length; i++){
 			number[i].transform.position = transform.position;
-			number[i].transform.rotation = fliped;
+			number[i].transform.rotation = flipped;
 			number[i].SetActive(false);
 		}
 		
@@ -59,7 +59,7 @@ public class HUIDigit : MonoBehaviour
 			previous = this.digit;
 			this.digit = digit;
 			
-			number[digit].transform.rotation = fliped;
+			number[digit].transform.rotation = flipped;
 			number[digit].SetActive(true);
 			
 			StartCoroutine(Flip());
@@ -79,8 +79,8 @@ public class HUIDigit : MonoBehaviour
 		
 		while(phase <= 1f){
 			
-			number[previous].transform.rotation = Quaternion.Lerp(transform.rotation, fliped, phase);
-			number[digit].transform.rotation = Quaternion.Lerp(fliped, transform.rotation, phase);
+			number[previous].transform.rotation = Quaternion.Lerp(transform.rotation, flipped, phase);
+			number[digit].transform.rotation = Quaternion.Lerp(flipped, transform.rotation, phase);
 			
 			phase +=speed* Time.deltaTime;
 			

@@ -7,7 +7,7 @@ public class HUIGuageHorizontal : MonoBehaviour
 	public Transform guageTarget;
 	public Transform guageSmoothTarget;
 	
-	private float otiginalX;
+	private float originalX;
 
 	[Range(0.0f, 1.0f)]
 	public float guage = 1; // 1 : Full, 0 : Empty

@@ -110,11 +110,10 @@ public class HUISimpleCoolDownButton : HUIButton
 	
 	public override bool IsPressed(){
 		
-		bool temp;
-		temp = buttonPressed;
+		bool wasPressed = buttonPressed;
 		buttonPressed = false;
 		
-		return temp;
+		return wasPressed;
 	}
 	
 

@@ -18,8 +18,7 @@ public class HUITextButton : HUIButton
 		
 		uiText.text = text;
 		
-		Vector3 realPos;
-		realPos = new Vector3();
+		Vector3 realPos = new Vector3();
 		realPos.x = buttonImg.transform.position.x/Screen.width + 0.5f;
 		realPos.y = buttonImg.transform.position.y/Screen.height + 0.5f;
 		realPos.z = 0;

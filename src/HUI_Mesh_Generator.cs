@@ -137,7 +137,7 @@ public partial class HUISetUV : MonoBehaviour
 			newMesh.triangles = tempMeshfilter.sharedMesh.GetTriangles(0);
 			newMesh.SetIndices(tempMeshfilter.sharedMesh.GetIndices(0), tempMeshfilter.sharedMesh.GetTopology(0), 0);
 			
-			// UVs provided? Use them instead of reding uvData input
+			// UVs provided? Use them instead of reading uvData input
 			if (uv==null || uv.Length != 4)
 				uv = GetUV(uvData, out size);
 			newMesh.uv = uv; 

@@ -9,12 +9,12 @@ public class MoveAttenuation : MonoBehaviour
 	public bool z = true;
 	public float attenuation = 0.5f;
 	
-	Vector3 originaPosition;
+	Vector3 originalPosition;
 	
 	// Use this for initialization
 	void Start()
 	{
-		originaPosition = transform.localPosition;
+		originalPosition = transform.localPosition;
 	}
 	
 	// Update is called once per frame
@@ -23,14 +23,14 @@ public class MoveAttenuation : MonoBehaviour
 		// Axes flagged true are pinned to the start position, while the others keep only
 		// attenuation times their movement since Start. With attenuation 0.5, a move of +4 leaves
 		// +2, and because the scaled result feeds the next frame, the scaling repeats every frame.
-		Vector3 v = originaPosition;
+		Vector3 v = originalPosition;
 		
 		if (!x)
-			v.x = originaPosition.x + (transform.localPosition.x - originaPosition.x) * attenuation;
+			v.x = originalPosition.x + (transform.localPosition.x - originalPosition.x) * attenuation;
 		if (!y)
-			v.y = originaPosition.y + (transform.localPosition.y - originaPosition.y) * attenuation;
+			v.y = originalPosition.y + (transform.localPosition.y - originalPosition.y) * attenuation;
 		if (!z)
-			v.z = originaPosition.z + (transform.localPosition.z - originaPosition.z) * attenuation;
+			v.z = originalPosition.z + (transform.localPosition.z - originalPosition.z) * attenuation;
 		
 		transform.localPosition = v;
 	}

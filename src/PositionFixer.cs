@@ -7,12 +7,12 @@ public class PositionFixer : MonoBehaviour
 	public bool y = true;
 	public bool z = true;
 	
-	Vector3 originaPosition;
+	Vector3 originalPosition;
 	
 	// Use this for initialization
 	void Start()
 	{
-		originaPosition = transform.localPosition;
+		originalPosition = transform.localPosition;
 	}
 	
 	// Update is called once per frame
@@ -20,7 +20,7 @@ public class PositionFixer : MonoBehaviour
 	{
 		// Axes set true are locked to the local position from Start, and false axes move freely.
 		// Running in LateUpdate catches moves made in other scripts' Update.
-		Vector3 v = originaPosition;
+		Vector3 v = originalPosition;
 		
 		if (!x)
 			v.x = transform.localPosition.x;

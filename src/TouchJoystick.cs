@@ -151,11 +151,11 @@ public class TouchJoystick : AnalogJoyStick
                 joyCoord.x = (Input.mousePosition.x - originX) * inverseTouchScaleInPixel;
                 joyCoord.y = (Input.mousePosition.y - originY) * inverseTouchScaleInPixel;
 
-                float distance =  1.0f / Mathf.Sqrt(x * x + y * y);
-                if (distance < 1.0f)
+                float inverseLength = 1.0f / Mathf.Sqrt(x * x + y * y);
+                if (inverseLength < 1.0f)
                 {
-                    x = x  * distance;
-                    y = y  * distance;
+                    x = x * inverseLength;
+                    y = y * inverseLength;
                   
                 }
 
