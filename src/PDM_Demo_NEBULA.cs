@@ -1010,7 +1010,7 @@ public class PDM_Demo_NEBULA : MonoBehaviour
 						if(Settings_mounted)
 					{
 							btn_hgt = -80 ;
-							btn_wdth = 30; //move all to left so button lie within ccolumn section
+							btn_wdth = 30; //move all to left so button lie within column section
 						
 							int cgt = 10 ; 
 							
@@ -1066,7 +1066,7 @@ public class PDM_Demo_NEBULA : MonoBehaviour
 							if((ATTRACTOR!=null))
 							{
 								int into_y_Top_Slider = 130 ; 
-								int roght_side = 95 ; 
+								int right_side = 95 ; 
 
 								if (ATTRACTOR.make_moving_star == false)
 								{
@@ -1079,7 +1079,7 @@ public class PDM_Demo_NEBULA : MonoBehaviour
 										}
 										// Each toggle writes both the component and its CURRENT_
 										// copy, so the label and the copy stay in step.
-										if (GUI.Button (new Rect (roght_side, into_y_Top_Slider-40, 140, 20), bar_text_lamp_tur)) 
+										if (GUI.Button (new Rect (right_side, into_y_Top_Slider-40, 140, 20), bar_text_lamp_tur)) 
 										{
 											if(!ATTRACTOR.Turbulance)
 											{
@@ -1093,30 +1093,30 @@ public class PDM_Demo_NEBULA : MonoBehaviour
 											}
 											
 										}
-										GUI.TextArea(new Rect(                                                                    + roght_side-5, into_y_Top_Slider-20, 180, 20),""+("Turb. strength: " + CURRENT_Turbulance_strength)+"");                                              
+										GUI.TextArea(new Rect(                                                                    + right_side-5, into_y_Top_Slider-20, 180, 20),""+("Turb. strength: " + CURRENT_Turbulance_strength)+"");                                              
 										// The slider is fed from the CURRENT_ copy and clamps it
 										// to 0.1 to 70. The result is written straight into the
 										// attractor on every call.
-										Turbulance_strength = GUI.HorizontalSlider(new Rect(                                                                    roght_side, into_y_Top_Slider-0, 100, 30), CURRENT_Turbulance_strength, 0.1F, 70.0F  ) ;
+										Turbulance_strength = GUI.HorizontalSlider(new Rect(                                                                    right_side, into_y_Top_Slider-0, 100, 30), CURRENT_Turbulance_strength, 0.1F, 70.0F  ) ;
 										CURRENT_Turbulance_strength = Turbulance_strength ; 
 										ATTRACTOR.Turbulance_strength = Turbulance_strength ; 
 										
-										GUI.TextArea(new Rect(                                                            + roght_side-5, into_y_Top_Slider+40-20, 180, 20),""+("Turb. frequency: " + CURRENT_Turbulance_frequency)+"");                                              
-										Turbulance_frequency = GUI.HorizontalSlider(new Rect(                                                            roght_side, into_y_Top_Slider+40, 100, 30), CURRENT_Turbulance_frequency, 0.0F, 50.0F  ) ;
+										GUI.TextArea(new Rect(                                                            + right_side-5, into_y_Top_Slider+40-20, 180, 20),""+("Turb. frequency: " + CURRENT_Turbulance_frequency)+"");                                              
+										Turbulance_frequency = GUI.HorizontalSlider(new Rect(                                                            right_side, into_y_Top_Slider+40, 100, 30), CURRENT_Turbulance_frequency, 0.0F, 50.0F  ) ;
 										CURRENT_Turbulance_frequency = Turbulance_frequency ; 
 										ATTRACTOR.Turbulance_frequency = Turbulance_frequency ; 
 										
-										GUI.TextArea(new Rect(                                                            + roght_side-5, into_y_Top_Slider+80-20, 180, 20),""+("Vortex Axis:" + CURRENT_Axis_affected)+"");      
+										GUI.TextArea(new Rect(                                                            + right_side-5, into_y_Top_Slider+80-20, 180, 20),""+("Vortex Axis:" + CURRENT_Axis_affected)+"");      
 										// Each axis is set by its own slider over -10 to 30. The
 										// three sliders are spaced 32 pixels apart.
-										Axis_affected.x = GUI.HorizontalSlider(new Rect(                                                            roght_side+60, into_y_Top_Slider+80, 100, 30), CURRENT_Axis_affected.x, -10F, 30.0F  ) ;
+										Axis_affected.x = GUI.HorizontalSlider(new Rect(                                                            right_side+60, into_y_Top_Slider+80, 100, 30), CURRENT_Axis_affected.x, -10F, 30.0F  ) ;
 										CURRENT_Axis_affected.x = Axis_affected.x ; 
 										ATTRACTOR.Axis_affected.x = Axis_affected.x ; 
 										
-										Axis_affected.y = GUI.HorizontalSlider(new Rect(                                                            roght_side+60, into_y_Top_Slider+80+32, 100, 30), CURRENT_Axis_affected.y, -10F, 30.0F  ) ;
+										Axis_affected.y = GUI.HorizontalSlider(new Rect(                                                            right_side+60, into_y_Top_Slider+80+32, 100, 30), CURRENT_Axis_affected.y, -10F, 30.0F  ) ;
 										CURRENT_Axis_affected.y = Axis_affected.y ; 
 										ATTRACTOR.Axis_affected.y = Axis_affected.y ; 
-										Axis_affected.z = GUI.HorizontalSlider(new Rect(                                                            roght_side+60, into_y_Top_Slider+80+64, 100, 30), CURRENT_Axis_affected.z, -10F, 30.0F  ) ;
+										Axis_affected.z = GUI.HorizontalSlider(new Rect(                                                            right_side+60, into_y_Top_Slider+80+64, 100, 30), CURRENT_Axis_affected.z, -10F, 30.0F  ) ;
 										CURRENT_Axis_affected.z = Axis_affected.z ; 
 										ATTRACTOR.Axis_affected.z = Axis_affected.z ; 
 										
@@ -1125,7 +1125,7 @@ public class PDM_Demo_NEBULA : MonoBehaviour
 										{
 											bar_text_lamp_Z1 = "Add splash"  ;
 										}
-										if (GUI.Button (new Rect (roght_side+45, into_y_Top_Slider+160+15, 120, 20), bar_text_lamp_Z1)) 
+										if (GUI.Button (new Rect (right_side+45, into_y_Top_Slider+160+15, 120, 20), bar_text_lamp_Z1)) 
 										{
 											if(!ATTRACTOR.splash_effect)
 											{
@@ -1146,7 +1146,7 @@ public class PDM_Demo_NEBULA : MonoBehaviour
 										{
 											bar_text_lamp_Z2 = "Add Vortexes"  ;
 										}
-										if (GUI.Button (new Rect (roght_side+45, into_y_Top_Slider+200, 120, 20), bar_text_lamp_Z2)) 
+										if (GUI.Button (new Rect (right_side+45, into_y_Top_Slider+200, 120, 20), bar_text_lamp_Z2)) 
 										{
 											if(!ATTRACTOR.vortex_motion)
 											{
@@ -1161,15 +1161,15 @@ public class PDM_Demo_NEBULA : MonoBehaviour
 											
 										}
 										
-										GUI.TextArea(new Rect(                                                            roght_side -10, into_y_Top_Slider+248-20, 180, 20),""+("Vortex count: " + CURRENT_Vortex_count)+"");      
+										GUI.TextArea(new Rect(                                                            right_side -10, into_y_Top_Slider+248-20, 180, 20),""+("Vortex count: " + CURRENT_Vortex_count)+"");      
 										// The slider returns a float and the cast truncates it.
 										// For example, 12.9 gives 12 vortices, and the range is 0
 										// to 50.
-										Vortex_count = (int)GUI.HorizontalSlider(new Rect(                                                            roght_side-5, into_y_Top_Slider+248, 100, 30),(float)CURRENT_Vortex_count, 0F, 50.0F  ) ;
+										Vortex_count = (int)GUI.HorizontalSlider(new Rect(                                                            right_side-5, into_y_Top_Slider+248, 100, 30),CURRENT_Vortex_count, 0F, 50.0F  ) ;
 										CURRENT_Vortex_count = Vortex_count ; 
 										ATTRACTOR.Vortex_count = Vortex_count ; 
 										
-										int roght_side_one_more = 285 ; 
+										int right_side_one_more = 285 ; 
 										
 										// The second column starts again at the same top position
 										// as the first.
@@ -1179,7 +1179,7 @@ public class PDM_Demo_NEBULA : MonoBehaviour
 										{
 											bar_text_lamp_c = "Show Centers"  ;
 										}
-										if (GUI.Button (new Rect (roght_side_one_more, into_y_Top_Slider-40, 100, 20), bar_text_lamp_c)) 
+										if (GUI.Button (new Rect (right_side_one_more, into_y_Top_Slider-40, 100, 20), bar_text_lamp_c)) 
 										{
 											if(!ATTRACTOR.Show_vortex)
 											{
@@ -1194,37 +1194,37 @@ public class PDM_Demo_NEBULA : MonoBehaviour
 
 										}
 										
-										GUI.TextArea(new Rect(                                                            + roght_side_one_more-10, into_y_Top_Slider-20, 180, 20),""+("Vortex life: " + CURRENT_Vortex_life)+"");                                              
-										Vortex_life = GUI.HorizontalSlider(new Rect(                                                            roght_side_one_more-5, into_y_Top_Slider-0, 100, 30), CURRENT_Vortex_life, 0F, 5.0F  ) ;
+										GUI.TextArea(new Rect(                                                            + right_side_one_more-10, into_y_Top_Slider-20, 180, 20),""+("Vortex life: " + CURRENT_Vortex_life)+"");                                              
+										Vortex_life = GUI.HorizontalSlider(new Rect(                                                            right_side_one_more-5, into_y_Top_Slider-0, 100, 30), CURRENT_Vortex_life, 0F, 5.0F  ) ;
 										CURRENT_Vortex_life = Vortex_life ; 
 										ATTRACTOR.Vortex_life = Vortex_life ; 
 										
 										
-										GUI.TextArea(new Rect(                                                            roght_side_one_more-10, into_y_Top_Slider + 40-20, 180, 20),""+("Vortex angular vel.: " + CURRENT_Vortex_angularvelocity)+"");                                              
-										Vortex_angularvelocity = GUI.HorizontalSlider(new Rect(                                                            roght_side_one_more-5, into_y_Top_Slider + 40, 100, 30), CURRENT_Vortex_angularvelocity, 0F, 160.0F  ) ;
+										GUI.TextArea(new Rect(                                                            right_side_one_more-10, into_y_Top_Slider + 40-20, 180, 20),""+("Vortex angular vel.: " + CURRENT_Vortex_angularvelocity)+"");                                              
+										Vortex_angularvelocity = GUI.HorizontalSlider(new Rect(                                                            right_side_one_more-5, into_y_Top_Slider + 40, 100, 30), CURRENT_Vortex_angularvelocity, 0F, 160.0F  ) ;
 										CURRENT_Vortex_angularvelocity = Vortex_angularvelocity ; 
 										ATTRACTOR.Vortex_angularvelocity = Vortex_angularvelocity ; 
 										
 										
-										GUI.TextArea(new Rect(                                                            roght_side_one_more-10, into_y_Top_Slider+80-20, 180, 20),""+("Vortex scale: " + CURRENT_Vortex_scale)+"");                                              
-										Vortex_scale = GUI.HorizontalSlider(new Rect(                                                            roght_side_one_more-5, into_y_Top_Slider+80, 100, 30), CURRENT_Vortex_scale, 0F, 20.0F  ) ;
+										GUI.TextArea(new Rect(                                                            right_side_one_more-10, into_y_Top_Slider+80-20, 180, 20),""+("Vortex scale: " + CURRENT_Vortex_scale)+"");                                              
+										Vortex_scale = GUI.HorizontalSlider(new Rect(                                                            right_side_one_more-5, into_y_Top_Slider+80, 100, 30), CURRENT_Vortex_scale, 0F, 20.0F  ) ;
 										CURRENT_Vortex_scale = Vortex_scale ; 
 										ATTRACTOR.Vortex_scale = Vortex_scale ; 
 										
-										GUI.TextArea(new Rect(                                                            roght_side_one_more-10, into_y_Top_Slider+120-20, 180, 20),""+("Vortex size: " + CURRENT_Vortex_center_size)+"");                                              
-										Vortex_center_size = GUI.HorizontalSlider(new Rect(                                                            roght_side_one_more-5, into_y_Top_Slider+120, 100, 30), CURRENT_Vortex_center_size, 0F, 25.0F  ) ;
+										GUI.TextArea(new Rect(                                                            right_side_one_more-10, into_y_Top_Slider+120-20, 180, 20),""+("Vortex size: " + CURRENT_Vortex_center_size)+"");                                              
+										Vortex_center_size = GUI.HorizontalSlider(new Rect(                                                            right_side_one_more-5, into_y_Top_Slider+120, 100, 30), CURRENT_Vortex_center_size, 0F, 25.0F  ) ;
 										CURRENT_Vortex_center_size = Vortex_center_size ; 
 										ATTRACTOR.Vortex_center_size = Vortex_center_size ; 
 										
-										GUI.TextArea(new Rect(                                                            roght_side_one_more-10, into_y_Top_Slider+160-20, 180, 20),""+("Vortex color: " + CURRENT_Vortex_center_color)+"");                                              
+										GUI.TextArea(new Rect(                                                            right_side_one_more-10, into_y_Top_Slider+160-20, 180, 20),""+("Vortex color: " + CURRENT_Vortex_center_color)+"");                                              
 										
 										// The components are edited one at a time and then
 										// combined into a colour with alpha 1.
-										Vortex_center_color.x = GUI.HorizontalSlider(new Rect(                                                            roght_side_one_more-5, into_y_Top_Slider+160, 100, 30), CURRENT_Vortex_center_color.x, 0F, 1.0F  ) ;
+										Vortex_center_color.x = GUI.HorizontalSlider(new Rect(                                                            right_side_one_more-5, into_y_Top_Slider+160, 100, 30), CURRENT_Vortex_center_color.x, 0F, 1.0F  ) ;
 										CURRENT_Vortex_center_color.x = Vortex_center_color.x ; 
-										Vortex_center_color.y = GUI.HorizontalSlider(new Rect(                                                            roght_side_one_more-5, into_y_Top_Slider+160+32, 100, 30), CURRENT_Vortex_center_color.y, 0F, 1.0F  ) ;
+										Vortex_center_color.y = GUI.HorizontalSlider(new Rect(                                                            right_side_one_more-5, into_y_Top_Slider+160+32, 100, 30), CURRENT_Vortex_center_color.y, 0F, 1.0F  ) ;
 										CURRENT_Vortex_center_color.y = Vortex_center_color.y ; 
-										Vortex_center_color.z = GUI.HorizontalSlider(new Rect(                                                            roght_side_one_more-5, into_y_Top_Slider+160+64, 100, 30), CURRENT_Vortex_center_color.z, 0F, 1.0F  ) ;
+										Vortex_center_color.z = GUI.HorizontalSlider(new Rect(                                                            right_side_one_more-5, into_y_Top_Slider+160+64, 100, 30), CURRENT_Vortex_center_color.z, 0F, 1.0F  ) ;
 										CURRENT_Vortex_center_color.z = Vortex_center_color.z ; 
 										ATTRACTOR.Vortex_center_color =new Color( Vortex_center_color.x,Vortex_center_color.y,Vortex_center_color.z); 
 										
@@ -1232,13 +1232,13 @@ public class PDM_Demo_NEBULA : MonoBehaviour
 										// The y offsets add up here; for example, 220 + 80 + 20 +
 										// 70 = 390 for the button.
 										into_y_Top_Slider = 220 ; 
-										roght_side_one_more = 140 ; 
+										right_side_one_more = 140 ; 
 										string bar_text_lamp_col = "Remove Color" ;
 										if(!ATTRACTOR.Color_force)
 										{
 											bar_text_lamp_col = "Color affected"  ;
 										}
-										if (GUI.Button (new Rect (roght_side_one_more+130, into_y_Top_Slider+80+20+70, 100, 20), bar_text_lamp_col)) 
+										if (GUI.Button (new Rect (right_side_one_more+130, into_y_Top_Slider+80+20+70, 100, 20), bar_text_lamp_col)) 
 										{
 											if(!ATTRACTOR.Color_force)
 											{
@@ -1253,12 +1253,12 @@ public class PDM_Demo_NEBULA : MonoBehaviour
 										}
 										
 										
-										GUI.TextArea(new Rect(                                                            roght_side_one_more+130, into_y_Top_Slider+140-20+70, 180, 20),""+("Vortex color: " + CURRENT_Force_color)+"");                                              
-										Force_color.x = GUI.HorizontalSlider(new Rect(                                                            roght_side_one_more+130, into_y_Top_Slider+140+70, 100, 30), CURRENT_Force_color.x, 0F, 1.0F  ) ;
+										GUI.TextArea(new Rect(                                                            right_side_one_more+130, into_y_Top_Slider+140-20+70, 180, 20),""+("Vortex color: " + CURRENT_Force_color)+"");                                              
+										Force_color.x = GUI.HorizontalSlider(new Rect(                                                            right_side_one_more+130, into_y_Top_Slider+140+70, 100, 30), CURRENT_Force_color.x, 0F, 1.0F  ) ;
 										CURRENT_Force_color.x = Force_color.x ; 
-										Force_color.y = GUI.HorizontalSlider(new Rect(                                                            roght_side_one_more+130, into_y_Top_Slider+140+32+70, 100, 30), CURRENT_Force_color.y, 0F, 1.0F  ) ;
+										Force_color.y = GUI.HorizontalSlider(new Rect(                                                            right_side_one_more+130, into_y_Top_Slider+140+32+70, 100, 30), CURRENT_Force_color.y, 0F, 1.0F  ) ;
 										CURRENT_Force_color.y = Force_color.y ; 
-										Force_color.z = GUI.HorizontalSlider(new Rect(                                                            roght_side_one_more+130, into_y_Top_Slider+140+64+70, 100, 30), CURRENT_Force_color.z, 0F, 1.0F  ) ;
+										Force_color.z = GUI.HorizontalSlider(new Rect(                                                            right_side_one_more+130, into_y_Top_Slider+140+64+70, 100, 30), CURRENT_Force_color.z, 0F, 1.0F  ) ;
 										CURRENT_Force_color.z = Force_color.z ; 
 										// The new colour always has alpha 1, whatever alpha the
 										// attractor held before.
@@ -1269,66 +1269,66 @@ public class PDM_Demo_NEBULA : MonoBehaviour
 								}
 								else
 							{//moving star
-								 roght_side = 55 ; 
+								 right_side = 55 ; 
 								into_y_Top_Slider = 140;
-								GUI.TextArea(new Rect(                                                            roght_side, into_y_Top_Slider-20, 180, 20),""+("Affect dist.: " + CURRENT_affectDistance)+"");                                              
-								affectDistance = GUI.HorizontalSlider(new Rect(                                                            roght_side, into_y_Top_Slider+0, 100, 30), CURRENT_affectDistance, 0F, 400.0F  ) ;
+								GUI.TextArea(new Rect(                                                            right_side, into_y_Top_Slider-20, 180, 20),""+("Affect dist.: " + CURRENT_affectDistance)+"");                                              
+								affectDistance = GUI.HorizontalSlider(new Rect(                                                            right_side, into_y_Top_Slider+0, 100, 30), CURRENT_affectDistance, 0F, 400.0F  ) ;
 								CURRENT_affectDistance = affectDistance ; 
 								ATTRACTOR.affectDistance = affectDistance ; 
 								
-								GUI.TextArea(new Rect(                                                            roght_side, into_y_Top_Slider+40-20, 180, 20),""+("Trail dist.: " + CURRENT_star_trail_dist)+"");                                              
-								star_trail_dist = GUI.HorizontalSlider(new Rect(                                                            roght_side, into_y_Top_Slider+40, 100, 30), CURRENT_star_trail_dist, 0F, 15.0F  ) ;
+								GUI.TextArea(new Rect(                                                            right_side, into_y_Top_Slider+40-20, 180, 20),""+("Trail dist.: " + CURRENT_star_trail_dist)+"");                                              
+								star_trail_dist = GUI.HorizontalSlider(new Rect(                                                            right_side, into_y_Top_Slider+40, 100, 30), CURRENT_star_trail_dist, 0F, 15.0F  ) ;
 								CURRENT_star_trail_dist = star_trail_dist ; 
 								ATTRACTOR.star_trail_dist = star_trail_dist ; 
 								
-								GUI.TextArea(new Rect(                                                            roght_side, into_y_Top_Slider+400-20, 180, 20),""+("Star trails: " + CURRENT_star_trails)+"");                                              
+								GUI.TextArea(new Rect(                                                            right_side, into_y_Top_Slider+400-20, 180, 20),""+("Star trails: " + CURRENT_star_trails)+"");                                              
 								// This one is drawn 400 pixels down, below all the other trail
 								// sliders. The cast truncates the count to a whole number from 0
 								// to 50.
-								star_trails = (int)GUI.HorizontalSlider(new Rect(                                                            roght_side, into_y_Top_Slider+400, 100, 30), (float)CURRENT_star_trails, 0F, 50.0F  ) ;
+								star_trails = (int)GUI.HorizontalSlider(new Rect(                                                            right_side, into_y_Top_Slider+400, 100, 30), CURRENT_star_trails, 0F, 50.0F  ) ;
 								CURRENT_star_trails = star_trails ; 
 								ATTRACTOR.star_trails = star_trails ; 
 								
 								
-								GUI.TextArea(new Rect(                                                            roght_side, into_y_Top_Slider+80-20, 180, 20),""+("Star Trail dist.: " + CURRENT_trail_distance)+"");                                              
-								trail_distance = GUI.HorizontalSlider(new Rect(                                                            roght_side, into_y_Top_Slider+80, 100, 30), CURRENT_trail_distance, 0F, 10.0F  ) ;
+								GUI.TextArea(new Rect(                                                            right_side, into_y_Top_Slider+80-20, 180, 20),""+("Star Trail dist.: " + CURRENT_trail_distance)+"");                                              
+								trail_distance = GUI.HorizontalSlider(new Rect(                                                            right_side, into_y_Top_Slider+80, 100, 30), CURRENT_trail_distance, 0F, 10.0F  ) ;
 								CURRENT_trail_distance = trail_distance ; 
 								ATTRACTOR.trail_distance = trail_distance ; 
 								
-								GUI.TextArea(new Rect(                                                            roght_side, into_y_Top_Slider+120-20, 180, 20),""+("Trail speed: " + CURRENT_speed_of_trail)+"");                                              
-								speed_of_trail = GUI.HorizontalSlider(new Rect(                                                            roght_side, into_y_Top_Slider+120, 100, 30), CURRENT_speed_of_trail, 0F, 100.0F  ) ;
+								GUI.TextArea(new Rect(                                                            right_side, into_y_Top_Slider+120-20, 180, 20),""+("Trail speed: " + CURRENT_speed_of_trail)+"");                                              
+								speed_of_trail = GUI.HorizontalSlider(new Rect(                                                            right_side, into_y_Top_Slider+120, 100, 30), CURRENT_speed_of_trail, 0F, 100.0F  ) ;
 								CURRENT_speed_of_trail = speed_of_trail ; 
 								ATTRACTOR.speed_of_trail = speed_of_trail ; 
 								
-								GUI.TextArea(new Rect(                                                            roght_side, into_y_Top_Slider+160-20, 180, 20),""+("Dist. of trail: " + CURRENT_distance_of_trail)+"");                                              
-								distance_of_trail = GUI.HorizontalSlider(new Rect(                                                            roght_side, into_y_Top_Slider+160, 100, 30), CURRENT_distance_of_trail, 00F, 2.0F  ) ;
+								GUI.TextArea(new Rect(                                                            right_side, into_y_Top_Slider+160-20, 180, 20),""+("Dist. of trail: " + CURRENT_distance_of_trail)+"");                                              
+								distance_of_trail = GUI.HorizontalSlider(new Rect(                                                            right_side, into_y_Top_Slider+160, 100, 30), CURRENT_distance_of_trail, 00F, 2.0F  ) ;
 								CURRENT_distance_of_trail = distance_of_trail ; 
 								ATTRACTOR.distance_of_trail = distance_of_trail ; 
 								
-								GUI.TextArea(new Rect(                                                            roght_side, into_y_Top_Slider+200-20, 180, 20),""+("Trail length: " + CURRENT_trail_length_out)+"");                                              
-								trail_length_out = GUI.HorizontalSlider(new Rect(                                                            roght_side, into_y_Top_Slider+200, 100, 30), CURRENT_trail_length_out, 00F, 10.0F  ) ;
+								GUI.TextArea(new Rect(                                                            right_side, into_y_Top_Slider+200-20, 180, 20),""+("Trail length: " + CURRENT_trail_length_out)+"");                                              
+								trail_length_out = GUI.HorizontalSlider(new Rect(                                                            right_side, into_y_Top_Slider+200, 100, 30), CURRENT_trail_length_out, 00F, 10.0F  ) ;
 								CURRENT_trail_length_out = trail_length_out ; 
 								ATTRACTOR.trail_length_out = trail_length_out ; 
 								
-								GUI.TextArea(new Rect(                                                            roght_side, into_y_Top_Slider+240-20, 180, 20),""+("Trail size: " + CURRENT_size_of_trail_out)+"");                                              
+								GUI.TextArea(new Rect(                                                            right_side, into_y_Top_Slider+240-20, 180, 20),""+("Trail size: " + CURRENT_size_of_trail_out)+"");                                              
 								// Trail size has a very narrow range of 0 to 0.01, so small slider
 								// moves make visible changes.
-								size_of_trail_out = GUI.HorizontalSlider(new Rect(                                                            roght_side, into_y_Top_Slider+240, 100, 30), CURRENT_size_of_trail_out, 00F, 0.01F  ) ;
+								size_of_trail_out = GUI.HorizontalSlider(new Rect(                                                            right_side, into_y_Top_Slider+240, 100, 30), CURRENT_size_of_trail_out, 00F, 0.01F  ) ;
 								CURRENT_size_of_trail_out = size_of_trail_out ; 
 								ATTRACTOR.size_of_trail_out = size_of_trail_out ; 
 								
-								GUI.TextArea(new Rect(                                                            roght_side, into_y_Top_Slider+280-20, 180, 20),""+("Trail between dist.: " + CURRENT_distance_between_trail)+"");                                              
-								distance_between_trail = GUI.HorizontalSlider(new Rect(                                                            roght_side, into_y_Top_Slider+280, 100, 30), CURRENT_distance_between_trail, 0F, 3.0F  ) ;
+								GUI.TextArea(new Rect(                                                            right_side, into_y_Top_Slider+280-20, 180, 20),""+("Trail between dist.: " + CURRENT_distance_between_trail)+"");                                              
+								distance_between_trail = GUI.HorizontalSlider(new Rect(                                                            right_side, into_y_Top_Slider+280, 100, 30), CURRENT_distance_between_trail, 0F, 3.0F  ) ;
 								CURRENT_distance_between_trail = distance_between_trail ; 
 								ATTRACTOR.distance_between_trail = distance_between_trail ; 
 								
-								GUI.TextArea(new Rect(                                                            roght_side, into_y_Top_Slider+320-20, 180, 20),""+("Vertical sepration: " + CURRENT_vertical_trail_separation)+"");                                              
-								vertical_trail_separation = GUI.HorizontalSlider(new Rect(                                                            roght_side, into_y_Top_Slider+320, 100, 30), CURRENT_vertical_trail_separation, 0F, 4.0F  ) ;
+								GUI.TextArea(new Rect(                                                            right_side, into_y_Top_Slider+320-20, 180, 20),""+("Vertical sepration: " + CURRENT_vertical_trail_separation)+"");                                              
+								vertical_trail_separation = GUI.HorizontalSlider(new Rect(                                                            right_side, into_y_Top_Slider+320, 100, 30), CURRENT_vertical_trail_separation, 0F, 4.0F  ) ;
 								CURRENT_vertical_trail_separation = vertical_trail_separation ; 
 								ATTRACTOR.vertical_trail_separation = vertical_trail_separation ; 
 								
-								GUI.TextArea(new Rect(                                                            roght_side, into_y_Top_Slider+360-20, 180, 20),""+("Trail smoothness: " + CURRENT_smooth_trail)+"");                                              
-								smooth_trail = GUI.HorizontalSlider(new Rect(                                                            roght_side, into_y_Top_Slider+360, 100, 30), CURRENT_smooth_trail, 0F, 10.0F  ) ;
+								GUI.TextArea(new Rect(                                                            right_side, into_y_Top_Slider+360-20, 180, 20),""+("Trail smoothness: " + CURRENT_smooth_trail)+"");                                              
+								smooth_trail = GUI.HorizontalSlider(new Rect(                                                            right_side, into_y_Top_Slider+360, 100, 30), CURRENT_smooth_trail, 0F, 10.0F  ) ;
 								CURRENT_smooth_trail = smooth_trail ; 
 								ATTRACTOR.smooth_trail = smooth_trail ; 
 							}
@@ -1445,7 +1445,7 @@ public class PDM_Demo_NEBULA : MonoBehaviour
 											GUI.TextArea(new Rect(                                             100+5, 240, 100, 20), "Loosen form");
 											// The cast truncates. For example, 37.6 gives 37, and
 											// the range is 1 to 200.
-											AURA_LOOSEN = (int)GUI.HorizontalSlider(new Rect(100+10, 260, 150, 30),(float)CURRENT_AURA_LOOSEN, 1.0F, 200.0F);
+											AURA_LOOSEN = (int)GUI.HorizontalSlider(new Rect(100+10, 260, 150, 30),CURRENT_AURA_LOOSEN, 1.0F, 200.0F);
 											CURRENT_AURA_LOOSEN = AURA_LOOSEN ; 
 											AURA.loosen_circle = AURA_LOOSEN ;
 										}
