@@ -89,9 +89,6 @@ public class TouchButton : Button {
 					if(buttonRect.Contains(Input.mousePosition)){
 						PressButton();
 					}	
-				}else if( pressed ){ // once pressed, but not pressed now
-					// mouse button up
-					ReleaseButton();
 				}
 			}
 			
